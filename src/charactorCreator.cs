@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Walks a character toward a named table, then seats it beside that table's chair.
 /// </summary>
-public class restaurantCharactorCreator : MonoBehaviour
+public class charactorCreator : MonoBehaviour
 {
     // 2 prefabs
     public Rigidbody2D[] walkingToCreate;

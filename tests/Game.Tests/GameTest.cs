@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts on a fresh engine stand-in with its own saved-data folder.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        PlayerLoop.Reset(DataDir);
+        UnityEngine.Random.InitState(7);
+    }
+
+    /// <summary>A main camera at the origin, as every scene has.</summary>
+    protected static Camera MainCamera()
+    {
+        var go = new GameObject("Main Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0, 0, -10);
+        return go.AddComponent<Camera>();
+    }
+
+    protected static GameObject Box(string name, Vector3 pos, string tag = "Untagged", float size = 1)
+    {
+        var go = new GameObject(name) { tag = tag };
+        go.transform.position = pos;
+        go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+        return go;
+    }
+
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+    public void Dispose()
+    {
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
