@@ -8,7 +8,7 @@ public class HomeParade : MonoBehaviour
         // Dragging stays off until the animation calls EnableDrag.
         if(GameData2.GetFirstTimeParade()=="y")
         {
-            GameData2.SetFirstTimeParade("y");
+            GameData2.SetFirstTimeParade("n");
             gameObject.GetComponent<Animator>().SetTrigger("CameraParade");
             gameObject.GetComponent<HomeDrag>().enabled = false;
         }

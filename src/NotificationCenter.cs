@@ -41,12 +41,7 @@ public class NotificationCenter
     /// </summary>
     public void AddObserver(Component observer, string name)
     {
-        if (string.IsNullOrEmpty(name))
-        {
-            Debug.Log("Null name specified for notification in AddObserver.");
-            return;
-        }
-        if (observer == null)
+        if (string.IsNullOrEmpty(name) || observer == null)
         {
             return;
         }
@@ -82,7 +77,6 @@ public class NotificationCenter
     {
         if (string.IsNullOrEmpty(aNotification.name))
         {
-            Debug.Log("Null name sent to PostNotification.");
             return;
         }
 

@@ -14,6 +14,8 @@
 // - A tween whose target (a UnityEngine.Object) has been destroyed (target == null) is dropped
 //   without completing, so its onComplete never runs.
 // - Several tweens on the same value run side by side; none kills another.
+// - An exception thrown by a tween's onComplete is rethrown from the runner's Update once all
+//   live tweens have had their step, so it shows up like any other script error.
 using System;
 using UnityEngine;
 using DG.Tweening.Core;
@@ -73,7 +75,9 @@ namespace DG.Tweening
             }
             elapsed += dt;
             float t = duration <= 0f ? 1f : elapsed / duration;
-            if (t >= 1f) t = 1f;
+            // Summing frame times drifts (fifty 0.02 s steps come to 0.99999...); a hair short of
+            // the end counts as the end.
+            if (t >= 0.99999f) t = 1f;
             if (t < 0f) t = 0f;
             Apply(t);
             return t >= 1f;

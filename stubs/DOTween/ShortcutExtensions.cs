@@ -232,14 +232,15 @@ namespace DG.Tweening
             return TweenRunner.Add(new Tweener(target, duration, begin, update, useEase));
         }
 
-        private static float Lerp(float a, float b, float p)
+        // Unclamped (an OutBack ease goes past 1 on the way); exactly b at the end.
+        private static float Lerp(float a, float b, float p, bool end)
         {
             return end ? b : a + (b - a) * p;
         }
 
-        private static Vector3 Lerp(Vector3 a, Vector3 b, float p)
+        private static Vector3 Lerp(Vector3 a, Vector3 b, float p, bool end)
         {
-            if (p >= 1f) return b;
+            if (end) return b;
             return new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p);
         }
 

@@ -85,7 +85,8 @@ namespace DragonBones
             AnimationState state = _current;
             if (state == null || state.finished || state.duration < 0f) return;
             state.elapsed += dt;
-            if (state.elapsed < state.duration) return;
+            // A hair short counts as done: summed frame times drift (fifty 0.02 s steps give 0.99999...).
+            if (state.elapsed < state.duration - 1e-4f) return;
             state.finished = true;
             EventObject e = new EventObject();
             e.type = EventObject.COMPLETE;

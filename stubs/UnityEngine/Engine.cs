@@ -370,6 +370,19 @@ namespace UnityEngine
             return fieldCache[t] = list.ToArray();
         }
 
+        /// <summary>As Unity's serializer does, a serialized array, list or string field starts empty, not null.</summary>
+        internal static void InitSerialized(Component c)
+        {
+            foreach (var f in Fields(c.GetType()))
+            {
+                if (f.IsInitOnly || f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                var t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+            }
+        }
+
         static void Remap(Component c, Dictionary<object, object> map)
         {
             foreach (var f in Fields(c.GetType()))

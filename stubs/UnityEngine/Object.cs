@@ -98,6 +98,7 @@ namespace UnityEngine
         public Component AddComponent(Type t)
         {
             var c = (Component)Activator.CreateInstance(t, true);
+            Engine.InitSerialized(c);
             c.Attach(this);
             components.Add(c);
             if (!isAsset && activeInHierarchy) Engine.Awaken(c);

@@ -24,6 +24,20 @@ public abstract class GameTest : IDisposable
         return go.AddComponent<Camera>();
     }
 
+    /// <summary>The SoundManager with its four sources, as the first scene holds it.</summary>
+    protected static SoundManager Sound()
+    {
+        var go = new GameObject("SoundManager");
+        go.SetActive(false);
+        var sm = go.AddComponent<SoundManager>();
+        sm.efxSource = go.AddComponent<AudioSource>();
+        sm.efxSourceLong = go.AddComponent<AudioSource>();
+        sm.bgmSource = go.AddComponent<AudioSource>();
+        sm.efxSourceChannel2 = go.AddComponent<AudioSource>();
+        go.SetActive(true);
+        return sm;
+    }
+
     protected static GameObject Box(string name, Vector3 pos, string tag = "Untagged", float size = 1)
     {
         var go = new GameObject(name) { tag = tag };
@@ -34,8 +48,12 @@ public abstract class GameTest : IDisposable
 
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
+    /// <summary>Set by a test whose job logs a script error on purpose.</summary>
+    protected bool ExpectErrors;
+
     public void Dispose()
     {
+        if (!ExpectErrors && PlayerLoop.Errors.Count > 0) throw PlayerLoop.Errors[0];
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }
 }

@@ -1,0 +1,131 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class HomeTests : GameTest
+{
+    [Fact]
+    public void PlayLoadsHomeKeepingTheManagersAndCountingPlays()
+    {
+        MainCamera();
+        var sound = Sound();
+        var data = new GameObject("GameData2").AddComponent<GameData2>();
+        var play = new GameObject("UI_Play").AddComponent<UI_Play>();
+        PlayerLoop.RegisterScene("Home", () =>
+        {
+            new GameObject("SoundManager").AddComponent<SoundManager>();   // the Home scene holds copies of its own
+            new GameObject("GameData2").AddComponent<GameData2>();
+            new GameObject("AddPlayTime").AddComponent<AddPlayTime>();
+        });
+
+        play.Play();
+        PlayerLoop.Frames(2);
+        SceneManager.LoadScene("Home");
+        PlayerLoop.Frames(2);
+
+        Assert.Equal(new[] { "Home", "Home" }, SceneManager.History);
+        Assert.Same(sound, SoundManager.instance);
+        Assert.Single(Object.FindObjectsOfType<SoundManager>());
+        Assert.Single(Object.FindObjectsOfType<GameData2>());
+        Assert.True(data == GameData2.instance);
+        Assert.Equal(2, PlayerPrefs.GetInt("GamePlayTimes"));
+
+        new GameObject("DeleteAllKeys").AddComponent<DeleteAllKeys>();
+        Assert.False(PlayerPrefs.HasKey("GamePlayTimes"));
+    }
+
+    /// <summary>The home street as its scene holds it: the camera with HomeDrag, the shops and a walking character.</summary>
+    GameObject Street(float characterX = -3)
+    {
+        var cam = MainCamera().gameObject;
+        Sound();
+        var exit = new GameObject("UI_ExitGame新");
+        exit.AddComponent<UI_Avoider>();
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>().transform.SetParent(exit.transform);
+        cam.AddComponent<HomeDrag>();
+        float x = -6;
+        foreach (var shop in new[] { "BaoZi", "RoastDuck", "Donut", "Steak", "IQRoom" }) { Box(shop, new Vector3(x, 0, 0), "Shop", 2); x += 3; }
+        var walker = new GameObject("Panda") { tag = "Player" };
+        walker.transform.position = new Vector3(characterX, -3, 0);
+        walker.AddComponent<Rigidbody2D>().gravityScale = 0;
+        walker.AddComponent<walkingCharactor>().charactorIndex = 2;
+        PlayerLoop.Frame();
+        return cam;
+    }
+
+    [Fact]
+    public void TappingAnOpenShopWalksTheCharacterInAndLoadsItsLoadingScene()
+    {
+        Street();
+        PlayerLoop.Tap(new Vector3(0, 0, 0));   // Donut
+        Assert.True(PlayerLoop.Until(() => Scene == "LoadingToDonut", 3));
+        Assert.Equal(2, GameData2.CurrentCharactorIndex);
+    }
+
+    [Fact]
+    public void LockedShopsAndTheIQRoomBeforeAFoodIsPlayedRefuse()
+    {
+        PlayerPrefs.SetString("BaoZiLock", "y");
+        Street();
+        PlayerLoop.Tap(new Vector3(-6, 0, 0));   // BaoZi, locked
+        PlayerLoop.Tap(new Vector3(6, 0, 0));    // IQRoom, no food played yet
+        PlayerLoop.Seconds(2);
+        Assert.Empty(SceneManager.History);
+        Assert.Equal(-3, GameObject.FindWithTag("Player").transform.position.x, 3);
+
+        GameData2.SetPlayedFood("y");
+        PlayerLoop.Tap(new Vector3(6, 0, 0));
+        PlayerLoop.Frame();
+        Assert.Equal("IQTest Level Select", Scene);
+    }
+
+    [Fact]
+    public void DraggingPansTheStreetWithinItsBoundsWithoutTapping()
+    {
+        var cam = Street();
+        var drag = cam.GetComponent<HomeDrag>();
+        PlayerLoop.Drag(new Vector3(0, 0, 0), new Vector3(-30, 0, 0), 20);
+        Assert.Equal(drag.MaxX, cam.transform.position.x, 3);
+        PlayerLoop.Seconds(2);
+        Assert.Empty(SceneManager.History);
+    }
+
+    [Fact]
+    public void FirstVisitPansTheCameraOnceWithDragOff()
+    {
+        var cam = Street();
+        var controller = cam.AddComponent<CameraController>();
+        PlayerLoop.Frames(2);
+        Assert.False(cam.GetComponent<HomeDrag>().enabled);
+        PlayerLoop.Seconds(4.2f);
+        Assert.True(cam.GetComponent<HomeDrag>().enabled);
+        Assert.Equal(controller.minPosX, cam.transform.position.x, 3);
+        Assert.Equal("n", GameData2.GetFirstTimeEnter());
+    }
+
+    [Fact]
+    public void TappingACharacterSendsItToTheCurtainAndClearsTheOthers()
+    {
+        MainCamera();
+        Sound();
+        var creators = new GameObject("charactorCreator");
+        var creator = new GameObject("creator");
+        creator.SetActive(false);   // its restaurant fields are scene data this street test does not need
+        creator.AddComponent<charactorCreator>().enabled = true;
+        creator.transform.SetParent(creators.transform);
+        var curtain = Box("doorCurtain", new Vector3(4, 0, 0));
+        curtain.GetComponent<BoxCollider2D>().enabled = false;
+        var cat = Box("Cat", new Vector3(-2, 0, 0), "Player");
+        cat.AddComponent<Rigidbody2D>().gravityScale = 0;
+        var enter = cat.AddComponent<charactorEnterToShop>();
+        typeof(charactorEnterToShop).GetField("doorCurtain", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(enter, curtain.transform);
+        Box("Dog", new Vector3(-5, 0, 0), "Player");
+        PlayerLoop.Frame();
+
+        PlayerLoop.Tap(new Vector3(-2, 0, 0));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        Assert.True(curtain.GetComponent<BoxCollider2D>().enabled);
+        Assert.True(cat.GetComponent<Rigidbody2D>().velocity.x > 0);
+    }
+}
