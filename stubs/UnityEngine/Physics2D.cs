@@ -218,7 +218,7 @@ namespace UnityEngine
             foreach (var p in touching.Keys.Where(k => !now.Contains(k)).ToArray())
             {
                 touching.Remove(p);
-                if (p.Item1 != null && p.Item2 != null) Send(p, "Exit");
+                Send(p, "Exit");   // also when one side was disabled or destroyed, as Unity does
             }
         }
 
