@@ -116,6 +116,8 @@ public class IQLevels2Tests : GameTest
     {
         Common(9);
         var oranges = A33(out var balance);
+        Carry(oranges[0].transform.position, new Vector3(4, 0, 0));   // off the balance: not counted
+        Assert.True(oranges[0] != null);
         foreach (var o in oranges.Take(7)) Carry(o.transform.position, Vector3.zero);
         PlayerLoop.Tap(Confirm);
         Assert.Equal("Left", balance.Triggers.Last());
