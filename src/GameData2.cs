@@ -211,15 +211,15 @@ public class GameData2 : MonoBehaviour
 
 
     /// <summary>
-    /// Clamps to 15 on read only; the stored value can still be larger.
+    /// Clamps to 9, the levels HelperXML2 seeds, on read only; the stored value can still be larger.
     /// </summary>
     public static int GetIQIndex()
     {
         var _IQIndex = PlayerPrefs.GetInt("IQIndex", 1);
 
-        if (_IQIndex > 15)
+        if (_IQIndex > 9)
         {
-            _IQIndex = 15;
+            _IQIndex = 9;
         }
 
         return _IQIndex;

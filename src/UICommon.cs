@@ -269,7 +269,7 @@ public class UICommon : MonoBehaviour {
          }
     }
     void WinTheGame() {
-        StopCountDown = false;
+        StopCountDown = true;
         PanelClear.gameObject.SetActive(true);
         //判断星星的个数
         int Star = 0;
