@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class ConparitionAnimation : MonoBehaviour {
     public AudioClip ClipGaGa;
+    public bool Peeked = false;
 
     void Start() {
 
@@ -12,11 +13,13 @@ public class ConparitionAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// Posts the win directly. This means a revealed answer that activates this animation also
-    /// reaches "WinTheGame" if this is called.
+    /// Posts the win, unless the answer was revealed (Peeked, set by TestA32GameManager): that
+    /// reveal has already won through UICommon.
     /// </summary>
     public void Finish() {
-        NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
+        if (!Peeked) {
+            NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
+        }
     }
 
     // Update is called once per frame

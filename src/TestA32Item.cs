@@ -46,7 +46,7 @@ public class TestA32Item : MonoBehaviour {
             isMouseDown = false;
             lastMousePosition = Vector3.zero;
 
-            Collider2D[] cols2D = Physics2D.OverlapCircleAll(this.gameObject.transform.position, DistanceMin, LayerMask.NameToLayer("InteractObject"));
+            Collider2D[] cols2D = Physics2D.OverlapCircleAll(this.gameObject.transform.position, DistanceMin, LayerMask.GetMask("InteractObject"));
 
             // Keys are distances. Two hits at exactly the same distance would give a duplicate
             // key, which SortedList.Add rejects with an exception.

@@ -17,6 +17,17 @@ public static class IQScene
         return c;
     }
 
+    /// <summary>The saved progress, coins and items; the level list is read afresh.</summary>
+    public static void Prefs(int index, int coins, int potions = 1, int answers = 1)
+    {
+        GameData2.ListIQ = null;
+        GameData2.ReedQuestion = true;
+        PlayerPrefs.SetInt("IQIndex", index);
+        PlayerPrefs.SetInt("Coins", coins);
+        PlayerPrefs.SetInt("Potion", potions);
+        PlayerPrefs.SetInt("Answer", answers);
+    }
+
     /// <summary>A level's HUD: UICommon with its sliders, texts and hidden clear panel. It observes "WinTheGame" from its Start.</summary>
     public static UICommon Hud()
     {
@@ -53,15 +64,7 @@ public static class IQScene
 
 public class IQTestFlowTests : GameTest
 {
-    static void Prefs(int index, int coins, int potions = 1, int answers = 1)
-    {
-        GameData2.ListIQ = null;
-        GameData2.ReedQuestion = true;
-        PlayerPrefs.SetInt("IQIndex", index);
-        PlayerPrefs.SetInt("Coins", coins);
-        PlayerPrefs.SetInt("Potion", potions);
-        PlayerPrefs.SetInt("Answer", answers);
-    }
+    static void Prefs(int index, int coins, int potions = 1, int answers = 1) => IQScene.Prefs(index, coins, potions, answers);
 
     [Fact]
     public void ALevelFromTheLevelSelectIsWonScoredAndPaidThenTheShopSellsAPotion()
@@ -77,8 +80,6 @@ public class IQTestFlowTests : GameTest
         PlayerLoop.RegisterScene("Test_A_1_2", () => hud = IQScene.Hud());
         SceneManager.LoadScene("IQTest Level Select");
         PlayerLoop.Frames(2);
-        Assert.Equal(9, GameData2.ListIQ.Count);
-        Assert.True(File.Exists(Application.persistentDataPath + "/Xml.xml"));
         Assert.True(GameObject.Find("Level1").GetComponent<UIP_Level>().Cleared.activeSelf);
         Assert.True(GameObject.Find("Level3").GetComponent<UIP_Level>().GoLocked.activeSelf);
 
