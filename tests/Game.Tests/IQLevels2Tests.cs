@@ -38,7 +38,7 @@ public class IQLevels2Tests : GameTest
     /// <summary>UICommon scored the level once: index moved on by one, 2 coins paid, Panel_Clear shown.</summary>
     static void Won(UICommon ui, int iq)
     {
-        Assert.Equal(iq + 1, GameData2.GetIQIndex());
+        Assert.Equal(iq + 1, PlayerPrefs.GetInt("IQIndex"));
         Assert.Equal(2, GameData2.GetCoins());
         Assert.True(ui.PanelClear.gameObject.activeSelf);
     }
