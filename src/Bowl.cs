@@ -16,7 +16,7 @@ public class Bowl : MonoBehaviour
     }
     void Awake()
     {
-        NotificationCenter.DefaultCenter().AddObserver(this, "Bowl_RereshWhoTouchMe");
+        NotificationCenter.DefaultCenter().AddObserver(this, "StaticObject_RereshWhoTouchMe");
     }
 
     // Update is called once per frame

@@ -24,7 +24,7 @@ public class CharactorWalkOutOfShop : MonoBehaviour
       // before Home loads so the next scene can read it.
       if (Vector3.Distance(transform.position, new Vector3(endX, transform.position.y, transform.position.z)) < 0.1f)
       {
-      GameData.CurrentCharactorIndex = this.charactorIndex;
+      GameData2.CurrentCharactorIndex = this.charactorIndex;
       SceneManager.LoadScene(shopName);
 
       }

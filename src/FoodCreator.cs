@@ -27,7 +27,10 @@ public class FoodCreator : MonoBehaviour
 			item1 = BaoZi1;
             item2 = BaoZi2;
 		}
-        // Strips the suffix Unity adds to instantiated copies, so name lookups see the plain name.
+        // Puts a copy of each on the plate, stripping the suffix Unity adds to instantiated copies,
+        // so name lookups see the plain name.
+        item1 = Instantiate(item1);
+        item2 = Instantiate(item2);
         item1.name = item1.name.Replace("(Clone)", "");
         item2.name =item2.name.Replace("(Clone)","");
 

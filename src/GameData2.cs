@@ -573,8 +573,8 @@ public class GameData2 : MonoBehaviour
 
     #region 包子类操作
     /// <summary>
-    /// Unlocks the row after the given one, e.g. orderID 2 sets Islock=0 on tb_baozi row 3. It
-    /// always targets tb_baozi, even when called from the JiaoZi path.
+    /// Unlocks the row after the given one, e.g. orderID 2 sets Islock=0 on row 3, in the table the
+    /// last loader read (tb_baozi or tb_jiaozi).
     /// </summary>
     public static void UpdateData(int orderID)
     {
@@ -589,7 +589,7 @@ public class GameData2 : MonoBehaviour
 
         var dataBase = new DbAccess("URI=file:" + AssetDBPath);
 
-        var tableName = "tb_baozi";
+        var tableName = CookingTable;
 
         dataBase.ExecuteQuery("update " + tableName + " set Islock=0  where ID=" + (orderID + 1) + "");
 
@@ -614,6 +614,7 @@ public class GameData2 : MonoBehaviour
         var dataBase = new DbAccess("URI=file:" + AssetDBPath);
 
         CookingInfoList = new List<CookingInfo>();
+        CookingTable = "tb_jiaozi";
         var orderInfoReader = dataBase.ExecuteQuery("select ID as OrderID,OrderName,Step1,Step2,Step3,Step4,Step5,Material,IsLock,Stars,FinalSprite from tb_jiaozi order by ID");
         while (orderInfoReader.Read())
         {
@@ -653,6 +654,8 @@ public class GameData2 : MonoBehaviour
     public static int CurrentStageIndex = 4;
 
     public static IList<CookingInfo> CookingInfoList;
+    // The table CookingInfoList was read from; UpdateData unlocks orders there.
+    public static string CookingTable = "tb_baozi";
 
     public static IList<CookingObject> CookingObjectList;
 
@@ -820,6 +823,7 @@ public class GameData2 : MonoBehaviour
         var dataBase = new DbAccess("URI=file:" + AssetDBPath);
 
         CookingInfoList = new List<CookingInfo>();
+        CookingTable = "tb_baozi";
         var orderInfoReader = dataBase.ExecuteQuery("select ID as OrderID,OrderName,Step1,Step2,Step3,Step4,Step5,Material,IsLock,Stars,FinalSprite from tb_baozi order by ID");
         while (orderInfoReader.Read())
         {
