@@ -54,8 +54,8 @@ public class UI_Home : MonoBehaviour {
 		Time.timeScale = 0;
         ui_Info.GetComponentInChildren<Canvas>().enabled = true;
 		btn_Info.GetComponent<UnityEngine.UI.Button>().enabled = false;
-        // Unlike the other openers this leaves btnMore enabled.
         btnSetting.GetComponent<UnityEngine.UI.Button>().enabled = false;
+        btnMore.GetComponent<UnityEngine.UI.Button>().enabled = false;
     }
 
     /// <summary>
