@@ -72,8 +72,10 @@ public class HomeScreensTests : GameTest
 
         setting.Click();
         Assert.True(Time.timeScale == 0 && Shown(uiConfig) && !menuOn());
+        uiConfig.toggleMusic.isOn = false;
         uiConfig.Save();
         Assert.True(Time.timeScale == 1 && !Shown(uiConfig) && menuOn());
+        Assert.True(!SoundManager.instance.BGMEnable && SoundManager.instance.EffectEnable);
 
         more.Click();
         Assert.True(Time.timeScale == 0 && Shown(uiMore) && !menuOn());
@@ -158,5 +160,222 @@ public class HomeScreensTests : GameTest
         Assert.True(scroll.activeSelf);
         close.Click();
         Assert.False(scroll.activeSelf);
+    }
+
+    // ---- 4. Sound settings ----
+
+    static Toggle Tog(string name, bool on)
+    {
+        var t = Make<Toggle>(name);
+        t.isOn = on;
+        return t;
+    }
+
+    [Fact]
+    public void SoundTogglesFollowTheMuteFlagsAndSwitchTheSoundManager()
+    {
+        var sound = Sound();
+        sound.bgmSource.clip = new AudioClip { name = "BGM" };
+        sound.bgmSource.loop = true;
+        sound.bgmSource.Play();
+        PlayerPrefs.SetString("MuteVoice", "y");
+        var voices = Make<AudioSource>("VoiceManager");
+        voices.gameObject.AddComponent<VoiceManager>();
+        var spread = Make<SpreadUI>("SpreadUI");
+        (spread.togBGM, spread.togEffect, spread.togVoice) = (Tog("BGM", true), Tog("Effect", true), Tog("Voice", true));
+        spread.togBGM.onValueChanged.AddListener(_ => spread.OnClickBGM());
+        spread.togEffect.onValueChanged.AddListener(_ => spread.OnClickEffect());
+        var mask = new GameObject("Mask");
+        Set(spread, "_goMask", mask);
+        var panel = new GameObject("SettingPanel");
+        panel.transform.localPosition = new Vector3(0, 1300, 0);
+        panel.SetActive(false);
+        mask.SetActive(false);
+        PlayerLoop.Frame();
+
+        // The voice toggle (on) matched the saved mute: the mute is flipped; the others differed and stay.
+        var audio = Singleton<AudioManager>.Instance;
+        Assert.True(!audio.IsMuteVoice() && !voices.mute && PlayerPrefs.GetString("MuteVoice") == "n");
+        Assert.False(audio.IsMuteBGM() || audio.IsMuteEffect());
+        Assert.True(spread.togVoice.isOn);
+
+        spread.togBGM.isOn = false;
+        Assert.False(sound.BGMEnable || sound.bgmSource.isPlaying);
+        Assert.Contains("按钮", audio.GetComponents<AudioSource>()[1].Played);
+        spread.togEffect.isOn = false;
+        sound.PlaySingle(new AudioClip { name = "Tap" });
+        Assert.Empty(sound.efxSource.Played);
+        spread.togBGM.isOn = true;
+        Assert.True(sound.bgmSource.isPlaying);
+
+        spread.Show(panel);
+        PlayerLoop.Seconds(0.6f);
+        Assert.True(panel.activeSelf && mask.activeSelf);
+        Assert.Equal(0, panel.transform.localPosition.y, 3);
+        spread.Close(panel);
+        PlayerLoop.Seconds(0.6f);
+        Assert.False(panel.activeSelf || mask.activeSelf);
+        Assert.Equal(1300, panel.transform.localPosition.y, 3);
+    }
+
+    [Fact]
+    public void VoicesPlayByNameOneAfterAnotherUntilStopped()
+    {
+        PlayerLoop.RegisterAsset("Audio/Voices/Hello", new AudioClip { name = "Hello", length = 0.5f });
+        PlayerLoop.RegisterAsset("Audio/Voices/Bye", new AudioClip { name = "Bye", length = 0.5f });
+        var source = Make<AudioSource>("VoiceManager");
+        var voices = source.gameObject.AddComponent<VoiceManager>();
+        PlayerLoop.Frame();
+
+        Assert.Equal("Bye", voices.PlayVoices("Bye").name);
+        Assert.Null(voices.PlayVoices("Nobody"));
+        voices.PlayVoices(new[] { "Hello", "Bye" });
+        Assert.False(voices.IsFinishEffect);
+        PlayerLoop.Seconds(1.1f);
+        Assert.Equal(new[] { "Bye", "Hello", "Bye" }, source.Played);
+        Assert.True(voices.IsFinishEffect);
+
+        voices.PlayVoices(new[] { "Hello", "Bye" });
+        Singleton<AudioManager>.Instance.StopAllEffectAndVoice();
+        PlayerLoop.Seconds(1);
+        Assert.Equal("Hello", source.Played.Last());
+        Assert.False(source.isPlaying);
+    }
+
+    // ---- 5. Language ----
+
+    [Fact]
+    public void LanguageSwitchReloadsTheSceneWithTheOtherTextsSpritesAndEntrances()
+    {
+        typeof(LanguageMgr).GetField("_isFirstTimeSetLanguage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        PlayerLoop.RegisterAsset("LanguageLocalization/Sprites/ENGSprite/UI/Title", new Sprite { name = "English title" });
+        UI_LanguageMgr ui = null;
+        EntranceItemLangMgr entrances = null;
+        PlayerLoop.RegisterScene("Home", () =>
+        {
+            new GameObject("LanguageMgr").AddComponent<LanguageMgr>();
+            ui = Make<UI_LanguageMgr>("UI_Language");
+            Set(ui, "_imgs", new[] { Make<Image>("Title") });
+            Set(ui, "_togCN", Make<Toggle>("CN"));
+            Set(ui, "_togENG", Make<Toggle>("ENG"));
+            entrances = Make<EntranceItemLangMgr>("Entrances");
+            (entrances.CNItems, entrances.ENGItems) = (new[] { new GameObject("CN") }, new[] { new GameObject("ENG") });
+        });
+        SceneManager.LoadScene("Home");
+        PlayerLoop.Frame();
+        Toggle tog(string n) => GameObject.Find(n).GetComponent<Toggle>();
+
+        Assert.True(LanguageLocalization.IsChinese && tog("CN").isOn && !tog("ENG").isOn);
+        Assert.True(entrances.CNItems[0].activeSelf && !entrances.ENGItems[0].activeSelf);
+        Assert.Equal("Title", GameObject.Find("Title").GetComponent<Image>().sprite.name);
+        ui.SetChinese();   // already Chinese: no reload
+        PlayerLoop.Frame();
+        Assert.Single(SceneManager.History);
+
+        ui.SetEnglish();
+        PlayerLoop.Frames(2);
+        Assert.Equal(new[] { "Home", "Home" }, SceneManager.History);
+        // The reloaded scene's LanguageMgr (Chinese) sets the language only on the first load.
+        Assert.True(!LanguageLocalization.IsChinese && tog("ENG").isOn && !tog("CN").isOn);
+        Assert.True(entrances.ENGItems[0].activeSelf && !entrances.CNItems[0].activeSelf);
+        Assert.Equal("English title", GameObject.Find("Title").GetComponent<Image>().sprite.name);
+        Assert.Null(LanguageLocalization.GetSubtitle("none"));   // the subtitle table came with English
+    }
+
+    // ---- 6. Coin unlocks ----
+
+    static Text Coins()
+    {
+        var coins = Make<UI_Coins>("UI_Coins");
+        coins.UI_Text = Make<Text>("Text").gameObject;
+        return coins.UI_Text.GetComponent<Text>();
+    }
+
+    /// <summary>A shop front: its sprite with a coin label and a blinking outline below.</summary>
+    static (SpriteRenderer front, SpriteRenderer label, Blink outline) Front(string name)
+    {
+        var front = Make<SpriteRenderer>(name);
+        var label = Make<SpriteRenderer>("CoinsLabel", front.transform);
+        var outline = Make<Blink>("Outline", front.transform);
+        outline.gameObject.AddComponent<SpriteRenderer>();
+        return (front, label, outline);
+    }
+
+    [Fact]
+    public void EarnedCoinsUnlockTheShopsInTurnWhileTheyLast()
+    {
+        var cam = MainCamera().gameObject;
+        var drag = cam.AddComponent<HomeDrag>();
+        var sound = Sound();
+        PlayerPrefs.SetInt("Coins", 12);
+        foreach (var key in new[] { "BaoZiLock", "SteakLock", "KaoYaLock" }) PlayerPrefs.SetString(key, "y");
+        var text = Coins();
+        var unlock = Make<UnlockAll>("UnlockAll");
+        var lockColor = unlock.LockColor = new Color(0.3f, 0.3f, 0.3f, 1);
+        (unlock.ClipUnlock, unlock.UnlockParticle) = (new AudioClip { name = "Unlock" }, PlayerLoop.Prefab("Particles/UnlockParticle"));
+        var baozi = Front("BaoZi");
+        var steak = Front("Steak");
+        var kaoya = Front("KaoYa");
+        (unlock.SRBaoZi, unlock.CoinsLabelBaoZi, unlock.ChildOutlineBaoZi) = (baozi.front, baozi.label.gameObject, baozi.outline.gameObject);
+        (unlock.SRSteak, unlock.CoinsLabelSteak, unlock.ChildOutlineSteak) = (steak.front, steak.label.gameObject, steak.outline.gameObject);
+        (unlock.SRKaoYa, unlock.CoinsLabelKaoYa, unlock.ChildOutlineKaoYa) = (kaoya.front, kaoya.label.gameObject, kaoya.outline.gameObject);
+        unlock.IQTestRoom = Front("IQRoom").front.gameObject;
+        unlock.IQTestRoom.AddComponent<Animator>();
+        PlayerLoop.Frame();
+
+        Assert.Equal("7", text.text);
+        Assert.Equal(-9.1f, cam.transform.position.x, 3);
+        Assert.False(drag.enabled);
+        Assert.NotNull(GameObject.Find("UnlockParticle"));
+        Assert.Contains("Unlock", sound.efxSource.Played);
+        Assert.True(baozi.front.color == Color.white && !baozi.label.enabled && baozi.outline.enabled);
+        PlayerLoop.Seconds(2);
+        Assert.Equal(9.7f, cam.transform.position.x, 3);
+        PlayerLoop.Seconds(2.1f);
+        Assert.True(drag.enabled);
+        Assert.Equal("2", text.text);
+        Assert.Equal((2, "n", "n", "y"), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetString("BaoZiLock"), PlayerPrefs.GetString("SteakLock"), PlayerPrefs.GetString("KaoYaLock")));
+        Assert.True(kaoya.front.color == lockColor && kaoya.label.enabled && !kaoya.outline.enabled);
+        Assert.True(unlock.IQTestRoom.GetComponentInChildren<SpriteRenderer>().color == lockColor && !unlock.IQTestRoom.GetComponent<Animator>().enabled);
+    }
+
+    [Fact]
+    public void TheRoastDuckShopIsRefusedWithTooFewCoinsAndBoughtWithEnough()
+    {
+        var cam = MainCamera();
+        cam.gameObject.AddComponent<Animator>();
+        cam.gameObject.AddComponent<HomeDrag>().enabled = false;
+        var parade = cam.gameObject.AddComponent<HomeParade>();
+        var sound = Sound();
+        var text = Coins();
+        var alien = new GameObject("Alien") { tag = "Alien" };
+        PlayerPrefs.SetString("KaoYaLock", "y");
+        UnlockShop Shop()
+        {
+            var (front, label, outline) = Front("KaoYa");
+            front.transform.position = new Vector3(13, 1, 0);
+            var shop = front.gameObject.AddComponent<UnlockShop>();
+            (shop.CoinsLabel, shop.ChildOutline, shop.CameraMain) = (label.gameObject, outline.gameObject, cam);
+            (shop.UnlockParticle, shop.ClipUnlock, shop.ClipUnlockVoice) = (PlayerLoop.Prefab("Particles/Stars"), new AudioClip { name = "Unlock" }, new AudioClip { name = "NewShop" });
+            return shop;
+        }
+
+        PlayerPrefs.SetInt("Coins", 9);
+        var poor = Shop();
+        PlayerLoop.Seconds(2);
+        Assert.True(alien == null);
+        Assert.True(poor.CoinsLabel.GetComponent<SpriteRenderer>().enabled && PlayerPrefs.GetString("KaoYaLock") == "y");
+        Assert.Equal(0, cam.transform.position.x);
+
+        PlayerPrefs.SetInt("Coins", 25);
+        var rich = Shop();
+        PlayerLoop.Frame();
+        Assert.Equal(13, cam.transform.position.x);
+        Assert.True(cam.GetComponent<HomeDrag>().enabled && !parade.enabled && !cam.GetComponent<Animator>().enabled);
+        PlayerLoop.Seconds(1.3f);
+        Assert.Equal((15, "n", "15"), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetString("KaoYaLock"), text.text));
+        Assert.Equal(new Vector3(13, 1, 0), GameObject.Find("Stars(Clone)").transform.position);
+        Assert.True(sound.efxSource.Played.Contains("Unlock") && sound.efxSourceChannel2.Played.Contains("NewShop"));
+        Assert.False(rich.CoinsLabel.GetComponent<SpriteRenderer>().enabled);
     }
 }
