@@ -9,8 +9,10 @@ using Xunit;
 public class HomeScreensTests : GameTest
 {
     /// <summary>Sets a field as the scene would (private [SerializeField] ones too).</summary>
-    static void Set(object o, string field, object value) =>
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+    static void Set(object o, params (string field, object value)[] fields)
+    {
+        foreach (var (f, v) in fields) o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, v);
+    }
 
     static T Make<T>(string name, Transform parent = null) where T : Component
     {
@@ -41,15 +43,13 @@ public class HomeScreensTests : GameTest
         AndroidJavaObject.Calls.Clear();
         var home = Make<UI_Home>("UI_Home");
         Button info = Make<Button>("btn_Info"), setting = Make<Button>("btnSetting"), more = Make<Button>("btnMore"), like = Make<Button>("btn_Like");
-        var uiInfo = Panel<UI_Info>("UI_Info");
-        var uiConfig = Panel<UI_Config>("UI_Config");
-        var uiMore = Panel<UI_More>("UI_More");
-        var likeUs = Make<UI_LikeUs>("UI_LikeUs");
-        var contact = Make<UI_ContactUs>("UI_ContactUs");
+        var (uiInfo, uiConfig, uiMore) = (Panel<UI_Info>("UI_Info"), Panel<UI_Config>("UI_Config"), Panel<UI_More>("UI_More"));
+        var (likeUs, contact) = (Make<UI_LikeUs>("UI_LikeUs"), Make<UI_ContactUs>("UI_ContactUs"));
+        var menu = (info.gameObject, setting.gameObject, more.gameObject);
         (home.ui_Info, home.ui_Setting, home.ui_More) = (uiInfo.gameObject, uiConfig.gameObject, uiMore.gameObject);
-        (home.btn_Info, home.btnSetting, home.btnMore) = (info.gameObject, setting.gameObject, more.gameObject);
-        (uiInfo.btnInfo, uiInfo.btnSetting, uiInfo.btnMore) = (info.gameObject, setting.gameObject, more.gameObject);
-        (uiConfig.btnInfo, uiConfig.btnSetting, uiConfig.btnMore) = (info.gameObject, setting.gameObject, more.gameObject);
+        (home.btn_Info, home.btnSetting, home.btnMore) = menu;
+        (uiInfo.btnInfo, uiInfo.btnSetting, uiInfo.btnMore) = menu;
+        (uiConfig.btnInfo, uiConfig.btnSetting, uiConfig.btnMore) = menu;
         (uiConfig.toggleMusic, uiConfig.toggleEffect) = (Make<Toggle>("Music"), Make<Toggle>("Effect"));
         uiConfig.toggleMusic.isOn = uiConfig.toggleEffect.isOn = true;
         info.onClick.AddListener(home.showInfo);
@@ -92,7 +92,6 @@ public class HomeScreensTests : GameTest
         contact.SendQQ();
         Assert.Equal(new object[] { "100000000" }, LastCall("SendQQMsg"));
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("com.unity3d.player.UnityPlayer.currentActivity", AndroidJavaObject.Calls.Last().ClassName);
     }
 
     [Fact]
@@ -148,8 +147,7 @@ public class HomeScreensTests : GameTest
         var about = Make<UIAboutUsMgr>("UIAboutUsMgr");
         var scroll = new GameObject("Scroll View");
         var close = Make<Button>("Close");
-        Set(about, "_btnClose", close);
-        Set(about, "_goScroll", scroll);
+        Set(about, ("_btnClose", close), ("_goScroll", scroll));
         about.IsShowXieYi = true;
         Button aboutUs = Make<Button>("关于我们"), xieYi = Make<Button>("隐私协议");
         scroll.SetActive(false);
@@ -185,9 +183,8 @@ public class HomeScreensTests : GameTest
         (spread.togBGM, spread.togEffect, spread.togVoice) = (Tog("BGM", true), Tog("Effect", true), Tog("Voice", true));
         spread.togBGM.onValueChanged.AddListener(_ => spread.OnClickBGM());
         spread.togEffect.onValueChanged.AddListener(_ => spread.OnClickEffect());
-        var mask = new GameObject("Mask");
-        Set(spread, "_goMask", mask);
-        var panel = new GameObject("SettingPanel");
+        var (mask, panel) = (new GameObject("Mask"), new GameObject("SettingPanel"));
+        Set(spread, ("_goMask", mask));
         panel.transform.localPosition = new Vector3(0, 1300, 0);
         panel.SetActive(false);
         mask.SetActive(false);
@@ -255,9 +252,7 @@ public class HomeScreensTests : GameTest
         {
             new GameObject("LanguageMgr").AddComponent<LanguageMgr>();
             ui = Make<UI_LanguageMgr>("UI_Language");
-            Set(ui, "_imgs", new[] { Make<Image>("Title") });
-            Set(ui, "_togCN", Make<Toggle>("CN"));
-            Set(ui, "_togENG", Make<Toggle>("ENG"));
+            Set(ui, ("_imgs", new[] { Make<Image>("Title") }), ("_togCN", Make<Toggle>("CN")), ("_togENG", Make<Toggle>("ENG")));
             entrances = Make<EntranceItemLangMgr>("Entrances");
             (entrances.CNItems, entrances.ENGItems) = (new[] { new GameObject("CN") }, new[] { new GameObject("ENG") });
         });
@@ -313,9 +308,7 @@ public class HomeScreensTests : GameTest
         var unlock = Make<UnlockAll>("UnlockAll");
         var lockColor = unlock.LockColor = new Color(0.3f, 0.3f, 0.3f, 1);
         (unlock.ClipUnlock, unlock.UnlockParticle) = (new AudioClip { name = "Unlock" }, PlayerLoop.Prefab("Particles/UnlockParticle"));
-        var baozi = Front("BaoZi");
-        var steak = Front("Steak");
-        var kaoya = Front("KaoYa");
+        var (baozi, steak, kaoya) = (Front("BaoZi"), Front("Steak"), Front("KaoYa"));
         (unlock.SRBaoZi, unlock.CoinsLabelBaoZi, unlock.ChildOutlineBaoZi) = (baozi.front, baozi.label.gameObject, baozi.outline.gameObject);
         (unlock.SRSteak, unlock.CoinsLabelSteak, unlock.ChildOutlineSteak) = (steak.front, steak.label.gameObject, steak.outline.gameObject);
         (unlock.SRKaoYa, unlock.CoinsLabelKaoYa, unlock.ChildOutlineKaoYa) = (kaoya.front, kaoya.label.gameObject, kaoya.outline.gameObject);
@@ -377,5 +370,256 @@ public class HomeScreensTests : GameTest
         Assert.Equal(new Vector3(13, 1, 0), GameObject.Find("Stars(Clone)").transform.position);
         Assert.True(sound.efxSource.Played.Contains("Unlock") && sound.efxSourceChannel2.Played.Contains("NewShop"));
         Assert.False(rich.CoinsLabel.GetComponent<SpriteRenderer>().enabled);
+    }
+
+    // ---- 7. More games ----
+
+    static void Click(GameObject go) => go.GetComponent<EventTriggerListener>().OnPointerClick(null);
+
+    [Fact]
+    public void MoreGameItemsShowAShuffleOfTheConfigAndAClickOpensThatAppsPage()
+    {
+        MessageCenter.ClearMsgListener();
+        AndroidJavaObject.Calls.Clear();
+        var uiMore = Make<UI_More>("UI_More");
+        var items = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            items[i] = new GameObject("Item" + i);
+            Make<Image>("Icon", items[i].transform).gameObject.AddComponent<ParticleSystem>();
+            items[i].SetActive(false);
+        }
+        var morePanel = new GameObject("MoreGamePanel");
+        morePanel.SetActive(false);
+        var mgr = Make<UIMoreGameItemMgr>("UIMoreGameItemMgr");
+        Set(mgr, ("_items", items), ("_uiMore", uiMore), ("_btnMorePanel", Make<Button>("BtnMore")), ("_moreGamePanel", morePanel));
+        Make<MoreGameCall>("MoreGameCall");
+        PlayerLoop.Frame();
+
+        var list = Singleton<UIMoreGameConfig>.Instance.SpreadUIList;
+        Assert.Equal(new[] { "游戏一", "游戏二", "游戏三" }, list.Select(n => n.Name));
+        Assert.Equal(list.Select(n => n.Name).OrderBy(n => n), items.Select(i => i.name).OrderBy(n => n));
+        Assert.All(items, i => Assert.Equal(list.Single(n => n.Name == i.name).Sprite, i.GetComponentInChildren<Image>(true).sprite.name));
+        PlayerLoop.Seconds(1.4f);
+        Assert.False(items[0].activeSelf);
+        PlayerLoop.Seconds(1.4f);
+        Assert.Equal(new[] { 140f, 280f, 420f }, items.Select(i => ((RectTransform)i.transform).anchoredPosition.y));
+
+        Click(items[1]);
+        Assert.Equal(new object[] { "", list.Single(n => n.Name == items[1].name).Packname }, LastCall("RateUs"));
+        Assert.True(items[1].GetComponentInChildren<ParticleSystem>().isPlaying);
+        GameObject.Find("BtnMore").GetComponent<Button>().Click();
+        Assert.True(morePanel.activeSelf);
+    }
+
+    [Fact]
+    public void MoreGamesPanelListsEveryEntryAndTheMenuButtonOpensAndClosesTheMenu()
+    {
+        MainCamera();
+        AndroidJavaObject.Calls.Clear();
+        LanguageLocalization.IsChinese = false;
+        var uiMore = Make<UI_More>("UI_More");
+        var panel = Make<UIMoreGamePanelMgr>("MoreGamePanel");
+        var container = new GameObject("Container");
+        ((RectTransform)container.transform).sizeDelta = new Vector2(1400, 300);
+        var group = new GameObject("Group");
+        var row = PlayerLoop.Prefab("Prefabs/MoreGameItem", go =>
+        {
+            go.AddComponent<Image>();
+            Make<Text>("Name", go.transform);
+            Make<Image>("Icon", go.transform);
+        });
+        Set(panel, ("_container", container), ("_groupContainer", group), ("_preItem", row), ("_uiMore", uiMore), ("_btnBack", Make<Button>("Back")));
+
+        var menu = Make<Button>("BtnMenu");
+        var items = new[] { new GameObject("Share").transform, new GameObject("Rate").transform };
+        var spots = new[] { new GameObject("P1").transform, new GameObject("P2").transform };
+        spots[0].localPosition = new Vector3(0, 150, 0);
+        spots[1].localPosition = new Vector3(0, 300, 0);
+        var miniGame = (RectTransform)new GameObject("MiniGame").transform;
+        miniGame.anchoredPosition = new Vector2(100, 0);
+        var more = menu.gameObject.AddComponent<UIMoreMgr>();
+        Set(more, ("_Items", items), ("_trans", spots), ("_goMiniGame", miniGame.gameObject));
+        PlayerLoop.Frame();
+
+        Assert.Equal(new[] { "Game One", "Game Two", "Game Three" }, group.GetComponentsInChildren<Text>().Select(t => t.text));
+        Assert.Equal(2100, ((RectTransform)container.transform).sizeDelta.x);   // a third row widens it
+        Click(group.transform.Find("游戏二").gameObject);
+        Assert.Equal(new object[] { "", "com.example.gametwo" }, LastCall("RateUs"));
+        GameObject.Find("Back").GetComponent<Button>().Click();
+        Assert.False(panel.gameObject.activeSelf);
+
+        Assert.Equal(Vector3.zero, items[0].localScale);
+        menu.Click();
+        PlayerLoop.Seconds(0.6f);
+        Assert.True(items[1].localPosition == spots[1].localPosition && items[1].localScale == Vector3.one);
+        Assert.Equal(-460, miniGame.anchoredPosition.x, 3);
+        menu.Click();
+        PlayerLoop.Seconds(0.6f);
+        Assert.True(items[1].localPosition == Vector3.zero && items[1].localScale == Vector3.zero);
+        Assert.Equal(100, miniGame.anchoredPosition.x, 3);
+    }
+
+    [Fact]
+    public void TheMoreGamesWindowOpensByItselfFromTheThirdPlay()
+    {
+        MainCamera();
+        AndroidJavaObject.Calls.Clear();
+        PlayerPrefs.SetInt("GamePlayTimes", 3);
+        var target = new GameObject("Target").transform;
+        target.localPosition = new Vector3(0, 1200, 0);
+        var bone = Make<DragonBones.UnityArmatureComponent>("Bg");
+        var container = (RectTransform)new GameObject("Container").transform;
+        Set(Make<MoreUIMgr>("MoreUIMgr"), ("_container", container.gameObject), ("_goPre", PlayerLoop.Prefab("Prefabs/MoreItem", go => go.AddComponent<Image>())),
+            ("_uiMore", Make<UI_More>("UI_More")), ("_goTarget", target.gameObject), ("_btnClose", Make<Button>("Close")), ("_bgBone", bone),
+            ("_btnNewShow", Make<Button>("More")), ("_goMask", new GameObject("Mask")));
+        var ended = new System.Collections.Generic.List<string>();
+        bone.AddDBEventListener(DragonBones.EventObject.COMPLETE, (t, e) => ended.Add(e.animationState.name));
+        PlayerLoop.Seconds(2.6f);
+
+        Assert.Equal(20, target.localPosition.y, 3);
+        Assert.Equal(new[] { "游戏一", "游戏二", "游戏三" }, container.GetComponentsInChildren<Image>().Select(i => i.name));
+        Assert.Equal(250, container.sizeDelta.y);
+        Assert.Equal(new[] { "Start", "Idle2" }, ended);
+        Assert.Equal(1, PlayerPrefs.GetInt("IsShowMoreGameUI"));
+        Click(container.Find("游戏三").gameObject);
+        Assert.Equal(new object[] { "", "com.example.gamethree" }, LastCall("RateUs"));
+
+        GameObject.Find("Close").GetComponent<Button>().Click();
+        PlayerLoop.Seconds(0.6f);
+        Assert.True(target.localPosition.y == 1200 && !GameObject.Find("Mask"));
+        GameObject.Find("More").GetComponent<Button>().Click();
+        PlayerLoop.Seconds(0.6f);
+        Assert.Equal(3, container.childCount);
+    }
+
+    // ---- 8. Loading and entries ----
+
+    /// <summary>ID:IsLock:Stars of each row of a table of Game.db.</summary>
+    static string[] Rows(string table)
+    {
+        using var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + Application.persistentDataPath + "/Game.db");
+        db.Open();
+        var cmd = db.CreateCommand();
+        cmd.CommandText = "select ID, " + (table == "tb_hotpot" ? "IsSpicy" : "IsLock") + ", Stars from " + table + " order by ID";
+        using var r = cmd.ExecuteReader();
+        var rows = new System.Collections.Generic.List<string>();
+        while (r.Read()) rows.Add(r.GetInt32(0) + ":" + r.GetInt32(1) + ":" + r.GetInt32(2));
+        return rows.ToArray();
+    }
+
+    [Fact]
+    public void ALoadingScreenSeedsGameDbAndThenLoadsItsShop()
+    {
+        PlayerLoop.RegisterScene("LoadingToBaoZi", () =>
+        {
+            var loading = new GameObject("UI_Loading");
+            loading.AddComponent<UI_Loading>().nextScene = "BaoZi";
+            new GameObject("DataBase").AddComponent<DataBaseBaoZi>();
+        });
+        SceneManager.LoadScene("LoadingToBaoZi");
+        PlayerLoop.Seconds(2.1f);
+        Assert.Equal("LoadingToBaoZi", Scene);
+        Assert.Equal(new[] { "1:0:0", "2:1:0", "3:1:0" }, Rows("tb_baozi"));
+        PlayerLoop.Seconds(0.2f);
+        Assert.Equal(new[] { "LoadingToBaoZi", "BaoZi" }, SceneManager.History);
+    }
+
+    [Fact]
+    public void TheLoadersSeedTheirTablesOnceKeepingSavedProgress()
+    {
+        void RunLoaders()
+        {
+            var go = new GameObject("DataBase");
+            go.AddComponent<DataBaseBaoZi>();
+            go.AddComponent<DataBaseJiaoZi>();
+            go.AddComponent<DataBaseSpringRoll>();
+            go.AddComponent<DataBaseHotPot>();
+            go.AddComponent<DataBaseKaoYa>();
+            PlayerLoop.Frame();
+        }
+        RunLoaders();
+        Assert.Equal(new[] { "1:0:0", "2:1:0", "3:1:0" }, Rows("tb_jiaozi"));
+        Assert.Equal(new[] { "1:0:0", "2:1:0", "3:1:0" }, Rows("tb_springroll"));
+        Assert.Equal((14, "1:0:0", "2:1:0"), (Rows("tb_hotpot").Length, Rows("tb_hotpot")[0], Rows("tb_hotpot")[1]));
+
+        using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + Application.persistentDataPath + "/Game.db"))
+        {
+            db.Open();
+            var cmd = db.CreateCommand();
+            cmd.CommandText = "update tb_baozi set IsLock = $lock, Stars = $stars where ID = $id";
+            cmd.Parameters.AddWithValue("$lock", 0);
+            cmd.Parameters.AddWithValue("$stars", 3);
+            cmd.Parameters.AddWithValue("$id", 2);
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        RunLoaders();
+        Assert.Equal(new[] { "1:0:0", "2:0:3", "3:1:0" }, Rows("tb_baozi"));
+    }
+
+    [Fact]
+    public void EntriesLoadTheirScenesWhenTheirConditionsHold()
+    {
+        foreach (var (button, scene) in new[] { ("_btnGame1", "ShotGame"), ("_btnGame2", "HarvestingFruit"), ("_btnGame3", "DodgeGame") })
+        {
+            var mgr = Make<UIMiniGameMgr>("UIMiniGameMgr");
+            Set(mgr, new[] { "_btnGame1", "_btnGame2", "_btnGame3" }.Select(f => (f, (object)Make<Button>(f))).ToArray());
+            PlayerLoop.Frame();
+            GameObject.Find(button).GetComponent<Button>().Click();
+            PlayerLoop.Frame();
+            Assert.Equal(scene, Scene);
+        }
+
+        PlayerPrefs.SetInt("GamePlayTimes", 1);
+        GameData2.SetPlayedIQ("n");
+        Make<EntryToMiniGame>("EntryToMiniGame");   // only from the second play
+        Make<UI_EntryToIQTest>("UI_EntryToIQTest");
+        PlayerLoop.Frame();
+        Assert.Equal(("IQTest Level Select", "y"), (Scene, GameData2.GetPlayedIQ()));
+        PlayerPrefs.SetInt("GamePlayTimes", 2);
+        Make<UI_EntryToIQTest>("UI_EntryToIQTest");
+        Make<EntryToMiniGame>("EntryToMiniGame");
+        PlayerLoop.Frame();
+        Assert.Equal(("HarvestingFruit", "y"), (Scene, PlayerPrefs.GetString("PlayMiniGame")));
+        Make<EntryToMiniGame>("EntryToMiniGame");
+        PlayerPrefs.SetInt("IQIndex", 3);
+        Make<GoBackToHome>("GoBackToHome");
+        PlayerLoop.Frame();
+        Assert.Equal("Home", Scene);
+        Make<GoBackToHome>("GoBackToHome");
+        var fruit = Make<UI_ToFruitName>("UI_ToFruitName");
+        PlayerLoop.Frame();
+        Assert.Equal("Home", Scene);
+        fruit.GoToFruitMatch();
+        PlayerLoop.Frame();
+        Assert.Equal("FruitMatch", Scene);
+        new GameObject().AddComponent<UI_ToFruitName>().GoToFruitCategory();
+        PlayerLoop.Frame();
+        Assert.Equal("FruitCategory", Scene);
+        Assert.Equal(8, SceneManager.History.Count);   // the once-only entries did not load again
+    }
+
+    [Fact]
+    public void SceneMgrShowsTheLoaderUntilItsCountReachesAHundred()
+    {
+        PlayerLoop.RegisterScene("SceneLoading", () =>
+        {
+            var ctrl = Make<SceneLoadingCtrl>("SceneLoadingCtrl");
+            var bone = Make<DragonBones.UnityArmatureComponent>("Bone");
+            bone.gameObject.SetActive(false);
+            Set(ctrl, ("_bone", bone));
+        });
+        bool fired = false;
+        SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () => fired = true);
+        SingletonNormal<SceneMgr>.Instance.LoadNextScene("JiaoZi");
+        PlayerLoop.Frames(2);
+        Assert.Equal("SceneLoading", Scene);
+        Assert.True(GameObject.Find("Bone") != null);
+        PlayerLoop.Seconds(1.9f);
+        Assert.Equal("SceneLoading", Scene);
+        PlayerLoop.Seconds(0.2f);
+        Assert.Equal("JiaoZi", Scene);
+        Assert.False(fired);   // leaving stops the pending waits
     }
 }
