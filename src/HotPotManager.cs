@@ -59,7 +59,7 @@ public class HotPotManager : MonoBehaviour {
         NotificationCenter.DefaultCenter().AddObserver(this, "SM_LoadNextStage");
         NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_DragToPot");
         NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_CreateFood");
-        NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_Reward");
+        NotificationCenter.DefaultCenter().AddObserver(this, "DumplingRestaurantManager_Reward");
         NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_CreateSauce");
         NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_CalculateCoins");
         NotificationCenter.DefaultCenter().AddObserver(this, "HotPotManager_MinusCoins");
@@ -249,7 +249,7 @@ public class HotPotManager : MonoBehaviour {
         }
     }
 
-    void HotPotManager_Reward() {
+    void DumplingRestaurantManager_Reward() {
         StartCoroutine(StartReward());
     }
 
