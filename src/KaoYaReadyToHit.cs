@@ -52,7 +52,7 @@ public class KaoYaReadyToHit : MonoBehaviour {
         NotificationCenter.DefaultCenter().AddObserver(this, "KaoYaReadyToHit_ReadyToHit");
     }
 
-    public void SpringRollHit_ReadyToHit() {
+    public void KaoYaReadyToHit_ReadyToHit() {
 
         // GameData2.IsTips only decides whether the hint shows; the roll becomes hittable either
         // way.

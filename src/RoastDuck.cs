@@ -10,7 +10,7 @@ public class RoastDuck : MonoBehaviour {
 	public string whoTouchMe = "BrushPoint";
 	// Use this for initialization
 	void Start () {
-		
+		NotificationCenter.DefaultCenter ().AddObserver (this, "StaticObject_RereshWhoTouchMe");
 	}
 	
 	// Update is called once per frame

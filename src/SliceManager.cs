@@ -115,6 +115,15 @@ public class SliceManager : MonoBehaviour {
         Froze = true;
         pause = false;
     }
+    void SliceManager_Enter()
+    {
+        Enter = true;
+        Within = true;
+    }
+    void SliceManager_Leave()
+    {
+        Within = false;
+    }
     void OnTriggerEnter2D(Collider2D other)
     {
         if(other.gameObject.tag== "Ingrediant")

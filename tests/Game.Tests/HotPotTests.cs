@@ -9,7 +9,7 @@ public class HotPotTests : GameTest
     static readonly string[] Dishes = { "BaiCai", "MeetBall", "Beef", "Chicken", "BambooShoots", "Fish", "Tofu" };
     static readonly Vector3 LeftPot = new Vector3(0, 0, 0), RightPot = new Vector3(3, 0, 0), Mouth = new Vector3(5, 2, 0);
 
-    static GameObject Child(GameObject parent, string name, Vector3 pos)
+    internal static GameObject Child(GameObject parent, string name, Vector3 pos)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform);
@@ -17,7 +17,10 @@ public class HotPotTests : GameTest
         return go;
     }
 
-    static GameObject WithCanvas(string name) { var go = new GameObject(name); Child(go, "Canvas", Vector3.zero).AddComponent<Canvas>(); return go; }
+    internal static GameObject WithCanvas(string name) { var go = new GameObject(name); Child(go, "Canvas", Vector3.zero).AddComponent<Canvas>(); return go; }
+
+    internal static GameObject AddScorePrefab() =>
+        PlayerLoop.Prefab("AddScore2", g => { g.AddComponent<Rigidbody2D>().gravityScale = 0; g.AddComponent<AddScore2>().text1 = g.AddComponent<TextMesh>(); });
 
     static Animator Pot<T>(string name, Vector3 pos) where T : Component
     {
@@ -36,7 +39,7 @@ public class HotPotTests : GameTest
         GameData2.HotPotList = null;
         GameData2.CurrentCharactorIndex = 0;
         GameData2.TotalFriedTime = 10;
-        PlayerLoop.Prefab("AddScore2", g => { g.AddComponent<Rigidbody2D>().gravityScale = 0; g.AddComponent<AddScore2>().text1 = g.AddComponent<TextMesh>(); });
+        AddScorePrefab();
         foreach (var dish in Dishes)
         {
             PlayerLoop.Prefab(dish, g =>
