@@ -98,7 +98,7 @@ public class DodgeGamePlayer : MonoBehaviour
 
                             // Only colliders tagged "Enemy1" are hit. They must carry
                             // DodgeGameEnemy3 or GetComponent returns null.
-                            if (hit2D.collider.tag == "Enemy1")
+                            if (hit2D.collider != null && hit2D.collider.tag == "Enemy1")
                             {
                                 GameObject enemy = hit2D.collider.gameObject;
                                 enemy.GetComponent<DodgeGameEnemy3>().Shoot();
