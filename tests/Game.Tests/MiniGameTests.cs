@@ -188,4 +188,149 @@ public class MiniGameTests : GameTest
         Assert.True(PlayerLoop.Until(() => again.transform.parent.gameObject.activeSelf, 8));
         Assert.False(prompt.activeSelf);                              // no second offer
     }
+
+    // ---- Dodge --------------------------------------------------------------------------------
+
+    DodgeGameUI _dodge;
+    Button[] LevelButtons => Get<Button[]>(_dodge, "_levelbtns");
+
+    /// <summary>A level prefab: its player (kind 1 runs, 3 shoots) and its enemies (targets in the shooting level).</summary>
+    static GameObject Level(string path, int kind, params Vector3[] enemies) => PlayerLoop.Prefab(path, g =>
+    {
+        var p = new GameObject("Player") { layer = 2 };   // Ignore Raycast: its own shot passes it
+        p.transform.SetParent(g.transform);
+        p.transform.position = new Vector3(0, -3, 0);
+        p.AddComponent<CircleCollider2D>();
+        p.AddComponent<Rigidbody2D>().gravityScale = 0;
+        new GameObject("Armature").AddComponent<UnityArmatureComponent>().transform.SetParent(p.transform);
+        new GameObject("Shield").transform.SetParent(p.transform);
+        p.transform.GetChild(1).gameObject.SetActive(false);
+        Set(Wire(p.AddComponent<DodgeGamePlayer>()), "_levelindex", kind);
+        foreach (var at in enemies)
+        {
+            var e = Box("Enemy", at, "Enemy1");
+            e.GetComponent<BoxCollider2D>().isTrigger = true;
+            e.transform.SetParent(g.transform);
+            if (kind == 3) e.AddComponent<DodgeGameEnemy3>();
+        }
+    });
+
+    /// <summary>The DodgeGame scene: the Canvas with DodgeGameUI (nine level buttons, 3 to 8 locked), the manager and the continue prompt.</summary>
+    void DodgeGame(bool watchVideo = false)
+    {
+        AndroidJavaObject.Calls.Clear();
+        MainCamera();
+        _dodge = Wire(new GameObject("Canvas").AddComponent<DodgeGameUI>(), 9);
+        _dodge._watchVideoContinue = watchVideo;
+        for (int i = 0; i < 9; i++)
+        {
+            LevelButtons[i].interactable = i < 3;
+            LevelButtons[i].transform.GetChild(0).gameObject.SetActive(i >= 3);
+        }
+        foreach (var panel in new[] { "_againUI", "_nextUI" }) Get<GameObject>(_dodge, panel).SetActive(false);
+        var manager = new GameObject("DodgeManager").AddComponent<DodgeManager>();
+        var levels = new GameObject[9];
+        levels[0] = Level("Dodge/Level1", 1, new Vector3(0, 4, 0));
+        levels[2] = Level("Dodge/Level3", 3, new Vector3(0, 4, 0), new Vector3(3, 4, 0));
+        Set(manager, "_levels", levels);
+        Set(manager, "_door", new GameObject("Door").transform);
+        Set(manager, "_doorOpenY", 5f);
+        Continue("DodgeGame");
+        PlayerLoop.Frame();
+    }
+
+    DodgeGamePlayer Play(int button)
+    {
+        LevelButtons[button].Click();
+        PlayerLoop.Seconds(2.1f);   // the "vs" intro and "ReadyGo"
+        return Object.FindObjectOfType<DodgeGamePlayer>();
+    }
+
+    static void Hit(DodgeGamePlayer player)
+    {
+        var enemy = GameObject.FindWithTag("Enemy1");
+        enemy.transform.position = new Vector3(9, 9, 0);
+        PlayerLoop.Frame();
+        enemy.transform.position = player.transform.position;
+        PlayerLoop.Frame();
+    }
+
+    [Fact]
+    public void SurvivingTheTimeWinsStoresTheUnlockAndOpensTheNextLevel()
+    {
+        DodgeGame();
+        var player = Play(0);
+        Assert.NotNull(player);
+        PlayerLoop.Seconds(0.5f);
+        Assert.Equal(5, GameObject.Find("Door").transform.localPosition.y, 2);
+        PlayerLoop.Drag(new Vector3(0, -3, 0), new Vector3(2, -1, 0));
+        PlayerLoop.Seconds(0.6f);
+        Assert.True(player.transform.position.x > 1);
+        Assert.Equal(-3, player.transform.position.y, 2);   // level 1 runs left and right only
+
+        PlayerLoop.Seconds(9);
+        Assert.True(Get<GameObject>(_dodge, "_nextUI").activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("DodgeGameindex"));
+        Assert.Null(GameObject.FindWithTag("Enemy1"));
+        Get<Button>(_dodge, "_nextbtn").Click();
+        PlayerLoop.Seconds(1.1f);
+        Assert.True(LevelButtons[3].interactable);
+        Assert.False(LevelButtons[3].transform.GetChild(0).gameObject.activeSelf);
+        Assert.Null(Object.FindObjectOfType<DodgeGamePlayer>());
+        Assert.Equal(0, GameObject.Find("Door").transform.localPosition.y, 2);
+    }
+
+    [Fact]
+    public void TheUnlockKeysOpenTheirColumnsButtons()
+    {
+        PlayerPrefs.SetInt("DodgeGameindex", 2);
+        PlayerPrefs.SetInt("DodgeGameindex1", 4);
+        PlayerPrefs.SetInt("DodgeGameindex2", 8);
+        DodgeGame();
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 8 },
+            Enumerable.Range(0, 9).Where(i => LevelButtons[i].interactable && !LevelButtons[i].transform.GetChild(0).gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ADeadPlayerContinuesOnlyThroughTheAdsCallbackWithTwoHitsOncePerLevel()
+    {
+        DodgeGame(watchVideo: true);
+        var player = Play(0);
+        Hit(player);
+        PlayerLoop.Seconds(1.1f);   // "Die"
+        var prompt = Get<GameObject>(WatchVideoContinue.Instance, "_continueUI");
+        var again = Get<GameObject>(_dodge, "_againUI");
+        Assert.True(prompt.activeSelf);
+        PlayerLoop.Seconds(3);
+        Assert.True(prompt.activeSelf && !again.activeSelf);
+        Assert.Same(player, Object.FindObjectOfType<DodgeGamePlayer>());
+
+        WatchVideoContinue.Instance.AfterVideoBasketBall();
+        PlayerLoop.Seconds(3.3f);
+        var continued = Object.FindObjectOfType<DodgeGamePlayer>();
+        Assert.NotSame(player, continued);
+        Assert.True(continued.transform.GetChild(1).gameObject.activeSelf);   // the shield
+        Hit(continued);
+        Assert.False(continued.transform.GetChild(1).gameObject.activeSelf);
+        Assert.True(continued.GetComponent<CircleCollider2D>().enabled);
+        Hit(continued);
+        PlayerLoop.Seconds(1.1f);
+        Assert.True(again.activeSelf);
+        Assert.False(prompt.activeSelf);
+    }
+
+    [Fact]
+    public void TheShootingLevelsShotMissesHitsATargetAndATargetGotPastFails()
+    {
+        DodgeGame();
+        var player = Play(2);
+        PlayerLoop.Tap(new Vector3(3, -4.5f, 0));   // the shot goes up and left, into nothing
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy1").Length);
+        PlayerLoop.Tap(new Vector3(0, -4.5f, 0));   // straight up, into the target above
+        Assert.Single(GameObject.FindGameObjectsWithTag("Enemy1"));
+        GameObject.FindWithTag("Enemy1").transform.position = new Vector3(3, -3, 0);
+        PlayerLoop.Frames(2);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy1"));
+        Assert.True(Get<GameObject>(_dodge, "_againUI").activeSelf);
+    }
 }
