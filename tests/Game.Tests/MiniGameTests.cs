@@ -333,4 +333,122 @@ public class MiniGameTests : GameTest
         Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy1"));
         Assert.True(Get<GameObject>(_dodge, "_againUI").activeSelf);
     }
+
+    // ---- Harvesting fruit ---------------------------------------------------------------------
+
+    HarvestingFruitUI _fruit;
+    Transform LevelButton(int i) => _fruit.transform.Find("关卡UI").GetChild(i);
+    Transform ArrowPanel => Get<Text>(_fruit, "_ArrowUI").transform.parent;
+
+    static GameObject Fruits(string path, params Vector3[] fruit) => PlayerLoop.Prefab(path, g =>
+    {
+        foreach (var at in fruit) Box("Fruit", at, "Fruit").transform.SetParent(g.transform);
+    });
+
+    /// <summary>
+    /// The HarvestingFruit scene: the Canvas with the UI, its JSON config, the level list (15 buttons
+    /// locked, each with its number, three stars and a lock) and the arrow panel (icon, count, three
+    /// stars); the manager with two levels; the continue prompt and the hint.
+    /// </summary>
+    void FruitScene()
+    {
+        MainCamera();
+        var canvas = new GameObject("Canvas");
+        var list = new GameObject("关卡UI");
+        list.transform.SetParent(canvas.transform);
+        for (int i = 0; i < 15; i++)
+        {
+            var b = new GameObject("Level" + (i + 1));
+            b.AddComponent<Button>().interactable = false;
+            b.transform.SetParent(list.transform);
+            for (int c = 0; c < 4; c++) new GameObject(c.ToString()).transform.SetParent(b.transform);
+            for (int c = 0; c < 4; c++) b.transform.GetChild(c).gameObject.SetActive(false);
+            new GameObject("锁").transform.SetParent(b.transform);
+        }
+        var arrows = new GameObject("Arrows");
+        for (int i = 0; i < 5; i++) new GameObject("Arrow" + i).transform.SetParent(arrows.transform);
+        arrows.SetActive(false);
+        canvas.AddComponent<HarvestingFruitJsonConfig>();
+        _fruit = canvas.AddComponent<HarvestingFruitUI>();
+        Set(_fruit, "_ArrowUI", arrows.transform.GetChild(1).gameObject.AddComponent<Text>());
+        Wire(_fruit);
+        Get<Button>(_fruit, "_AgainUI").transform.parent.gameObject.SetActive(false);
+        Get<Button[]>(_fruit, "_NextUI")[0].transform.parent.gameObject.SetActive(false);
+        var manager = new GameObject("HarvestingFruitManager").AddComponent<HarvestingFruitManager>();
+        Set(manager, "_levels", new[] { Fruits("Fruit/Level1", new Vector3(-2, 2, 0), new Vector3(2, 2, 0)), Fruits("Fruit/Level2", new Vector3(0, 2, 0)) });
+        Set(manager, "_arrows", new[] { 3, 3 });
+        Continue("HarvestingFruit");
+        new GameObject("Hint").AddComponent<HarvestingFruitPrompt>();
+    }
+
+    void LoadFruitScene()
+    {
+        PlayerLoop.RegisterScene("HarvestingFruit", FruitScene);
+        SceneManager.LoadScene("HarvestingFruit");
+        PlayerLoop.LoadPending();
+        PlayerLoop.Frame();
+    }
+
+    [Fact]
+    public void ClearingALevelStoresItsStarsAndUnlocksTheNext()
+    {
+        LoadFruitScene();
+        Assert.True(LevelButton(0).GetComponent<Button>().interactable);
+        Assert.False(LevelButton(1).GetComponent<Button>().interactable);
+        PlayerLoop.Seconds(1.5f);
+        Assert.True(GameObject.Find("Hint").transform.position.x > 1);   // the hint swipes right
+
+        _fruit.LevelBtn(1);
+        Assert.True(ArrowPanel.gameObject.activeSelf);
+        Assert.Equal("3", Get<Text>(_fruit, "_ArrowUI").text);
+        PlayerLoop.Drag(new Vector3(-4, 2, 0), new Vector3(0, 2, 0));   // a swipe along the branch: the nearer fruit
+        Assert.Equal("2", Get<Text>(_fruit, "_ArrowUI").text);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Fruit"));
+        PlayerLoop.Tap(new Vector3(2, 2, 0));
+        Assert.Equal(5, _fruit.GetComponent<HarvestingFruitJsonConfig>().LoadJson().HarvestingFruitjson[0].Star);
+        Assert.Equal(1, PlayerPrefs.GetInt("FruitLeveslindex"));
+        var next = Get<Button[]>(_fruit, "_NextUI")[0];
+        Assert.True(next.transform.parent.gameObject.activeSelf);
+
+        next.Click();
+        PlayerLoop.Frame();
+        Assert.Equal("2", Get<Text>(_fruit, "_LevelUI").text);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Fruit"));
+        Assert.Equal("3", Get<Text>(_fruit, "_ArrowUI").text);
+
+        _fruit.Exit();
+        PlayerLoop.Frames(2);
+        Assert.True(LevelButton(1).GetComponent<Button>().interactable);
+        Assert.True(Enumerable.Range(1, 3).All(c => LevelButton(0).GetChild(c).gameObject.activeSelf));
+        Assert.Equal("3/45", Get<Text>(_fruit, "_starmaxUI").text);
+    }
+
+    [Fact]
+    public void StarsDrainWithTimeAndTheLastArrowMissedOffersTheContinueThenTheRetryWhichReplays()
+    {
+        LoadFruitScene();
+        _fruit._watchVideoContinue = true;
+        _fruit.LevelBtn(1);
+        PlayerLoop.Seconds(10.1f);
+        Assert.False(ArrowPanel.GetChild(4).gameObject.activeSelf);   // a star gone
+        for (int i = 0; i < 3; i++) PlayerLoop.Tap(new Vector3(0, -4, 0));
+        var prompt = Get<GameObject>(WatchVideoContinue.Instance, "_continueUI");
+        Assert.True(prompt.activeSelf);
+        PlayerLoop.Seconds(1.1f);
+        Get<Button[]>(WatchVideoContinue.Instance, "_continuebtn")[1].Click();   // no video
+        var again = Get<Button>(_fruit, "_AgainUI");
+        Assert.True(again.transform.parent.gameObject.activeSelf);
+
+        again.Click();
+        PlayerLoop.Frames(3);
+        Assert.Equal(new[] { "HarvestingFruit", "HarvestingFruit" }, SceneManager.History);
+        Assert.Equal("1", Get<Text>(_fruit, "_LevelUI").text);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Fruit").Length);
+        Assert.True(ArrowPanel.GetChild(4).gameObject.activeSelf);
+
+        WatchVideoContinue.Instance.VideoLoadFail();   // no video to offer
+        for (int i = 0; i < 3; i++) PlayerLoop.Tap(new Vector3(0, -4, 0));
+        Assert.False(Get<GameObject>(WatchVideoContinue.Instance, "_continueUI").activeSelf);
+        Assert.True(Get<Button>(_fruit, "_AgainUI").transform.parent.gameObject.activeSelf);
+    }
 }
