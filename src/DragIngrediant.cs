@@ -35,7 +35,7 @@ public class DragIngrediant : MonoBehaviour
 
     void Awake()
     {
-        NotificationCenter.DefaultCenter().AddObserver(this, "");
+        NotificationCenter.DefaultCenter().AddObserver(this, "DragIngrediant_DisableMe");
     }
 
     /// <summary>

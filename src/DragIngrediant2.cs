@@ -31,7 +31,7 @@ public class DragIngrediant2 : MonoBehaviour
 
     void Awake()
     {
-        NotificationCenter.DefaultCenter().AddObserver(this, "");
+        NotificationCenter.DefaultCenter().AddObserver(this, "DragIngrediant_DisableMe");
     }
 
     /// <summary>

@@ -31,10 +31,9 @@ public class MovingObject : MonoBehaviour {
             NotificationCenter.DefaultCenter().PostNotification(this, "DragTips_ShowTips", new List<Vector3>() { TipsStart, TipsEnd });
         }
         originalPosition = originalPos;
-        // Listens for "Enter" and "Levea"; StaticObject posts "Leave", so the collided flag here
-        // is never cleared by that notice.
+        // Listens for StaticObject's "Enter" and "Leave", which set and clear the collided flag.
         NotificationCenter.DefaultCenter().AddObserver(this, "Enter");
-        NotificationCenter.DefaultCenter().AddObserver(this, "Levea");
+        NotificationCenter.DefaultCenter().AddObserver(this, "Leave");
 
     }
     #region 当其他物体碰撞的回调
@@ -42,7 +41,7 @@ public class MovingObject : MonoBehaviour {
         isCollided = true;
     }
 
-    void Levea() {
+    void Leave() {
         isCollided = false;
     }
     #endregion
