@@ -13,7 +13,7 @@ public class DonutSizeCheck : MonoBehaviour {
 		string CurrentScene = SceneManager.GetActiveScene().name;
 		// Full size and fixed while decorating; half size with MovingObject3 enabled in the
 		// restaurant.
-		if (CurrentScene == "DonutDecoration")
+		if (CurrentScene == "Donut3Decoration")
 		{
 			PlateDonut.transform.localScale = new Vector3(1, 1, 1);
 			PlateDonut.GetComponent<MovingObject3>().enabled = false;
