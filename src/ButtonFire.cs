@@ -82,6 +82,9 @@ public class ButtonFire : MonoBehaviour
 					gameObject.GetComponent<BoxCollider2D>().enabled = false;
 					//关闭halo
 					Halo.GetComponent<Animator>().enabled = false;
+					// Stops both rolls' frying, so the fry level is the one reached at this click.
+					GameObject1.GetComponent<Fried>().StopFried();
+					GameObject2.GetComponent<Fried>().StopFried();
 					//这里是AddScore2 使用了两倍加成--因为这两个prefab放在不同的文件夹
 					int score = GameData2.GetScoreByLevel(GameData2.SpringRollFriedLevel);
 					// z of -9 puts the score popup in front of the scene.

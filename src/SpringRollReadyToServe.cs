@@ -23,7 +23,7 @@ public class SpringRollReadyToServe : MonoBehaviour {
         Colors[8] = new Color(92 / 255f, 66 / 255f, 6 / 255f, 1);
 
         // SpringRollFriedLevel must lie in 0..8, or indexing Colors throws.
-        gameObject.GetComponent<SpriteRenderer>().color = Colors[GameData2.SpringRollFriedLevel];
+        gameObject.GetComponent<SpriteRenderer>().color = Colors[GameData.SpringRollFriedLevel];
     }
 	
 	// Update is called once per frame

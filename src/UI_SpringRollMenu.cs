@@ -35,7 +35,7 @@ public class UI_SpringRollMenu : MonoBehaviour
             GameData.CurrentOrderID = id;
             GameData.RestaurantIndex=0;
             GameData.CurrentStageIndex = 1;
-            GameData.CurrentProgressIndex = 0;
+            GameData2.CurrentProgressIndex = 0;
             GameData.FillIndex = 1;
 
             // LoadScene finishes at the end of the frame, so the sound below is still started.

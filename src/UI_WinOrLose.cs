@@ -44,7 +44,7 @@ public class UI_WinOrLose : MonoBehaviour {
         txt_Title.GetComponent<Text>().text = "Time Out";
         txt_Title.GetComponent<Text>().color = Color.red;
         // Shows whole seconds left, rounded down.
-        txt_TimeTotal.GetComponent<Text>().text = Mathf.FloorToInt((GameData.SecondsThisRound - GameData.SecondsPassed)).ToString();
+        txt_TimeTotal.GetComponent<Text>().text = Mathf.FloorToInt((GameData.SecondsThisRound - GameData2.SecondsPassed)).ToString();
         StartCoroutine(BoardRefresh());
     }
     #endregion
@@ -52,6 +52,8 @@ public class UI_WinOrLose : MonoBehaviour {
     public void WinOrLose_Result() {
         btn_Forward.GetComponent<Image>().enabled = false;
         win = true;
+        // The stars of the served rolls, from their placement and fry level.
+        GameData.CalculateStars(GameData.FriedType.HaveFried);
         StartCoroutine(BoardRefresh());
 
 
@@ -64,7 +66,7 @@ public class UI_WinOrLose : MonoBehaviour {
     public IEnumerator BoardRefresh() {
 
         GetComponentInChildren<Canvas>().enabled = true;
-        txt_TimeTotal.GetComponent<Text>().text = Mathf.FloorToInt((GameData.SecondsThisRound - GameData.SecondsPassed)).ToString();
+        txt_TimeTotal.GetComponent<Text>().text = Mathf.FloorToInt((GameData.SecondsThisRound - GameData2.SecondsPassed)).ToString();
         SoundManager.instance.PlaySingle(clip);
         int coinsPlus = 0;
         int coinsByStars = CalculateCoinsByStars();
@@ -107,7 +109,7 @@ public class UI_WinOrLose : MonoBehaviour {
 
         coinsPlus += coinsByStars;
         // 胜利积到时间球
-        int time = (int)(GameData.SecondsThisRound - GameData.SecondsPassed);
+        int time = (int)(GameData.SecondsThisRound - GameData2.SecondsPassed);
         for (int i = time; i >= 0; i--) {
             txt_TimeTotal.GetComponent<Text>().text = i.ToString();
             yield return new WaitForSeconds(0.002f);
@@ -155,7 +157,7 @@ public class UI_WinOrLose : MonoBehaviour {
         // Fraction of the round used: finishing within the first half earns 4 coins, using 50 to
         // 60 percent earns 3, 60 to 80 percent earns 2, 80 to 100 percent earns 1, and running out
         // earns 0.
-        var percent = (GameData.SecondsPassed / GameData.SecondsThisRound);
+        var percent = (GameData2.SecondsPassed / GameData.SecondsThisRound);
         if (percent < 0.5) {
             coins = 4;
         } else if (0.5 <= percent && percent < 0.6) {
