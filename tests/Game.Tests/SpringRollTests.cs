@@ -242,6 +242,9 @@ public class SpringRollTests : GameTest
         GameData.InitSpringRollCookingInfoList();
         Assert.False(GameData.CheckLock(2));
         Assert.Equal(3, GameData.CookingInfoList[1].Stars);
+        Object.FindObjectOfType<UI_WinOrLose>().Forward();
+        PlayerLoop.Frame();
+        Assert.Equal("Home", Scene);
     }
 
     [Fact]
