@@ -267,6 +267,7 @@ namespace UnityEngine
                             if (mb.enabled && x.activeInHierarchy) Call(mb, "OnDisable", null, false);
                             Call(mb, "OnDestroy", null, false);
                         }
+                PhysicsWorld.Forget(all);
                 g.transform.DetachForDestroy();
                 foreach (var x in all)
                 {
@@ -274,7 +275,6 @@ namespace UnityEngine
                     x.destroyed = true;
                     objects.Remove(x);
                 }
-                PhysicsWorld.Forget(all);
             }
             else if (o is Component c)
             {

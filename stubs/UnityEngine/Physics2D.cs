@@ -173,7 +173,16 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Collider2D, Collider2D), bool> touching = new Dictionary<(Collider2D, Collider2D), bool>();
         internal static void Reset() => touching.Clear();
-        internal static void Forget(IEnumerable<GameObject> gone) { }
+        /// <summary>Objects being destroyed leave the triggers they touch, while they still exist, as in Unity.</summary>
+        internal static void Forget(IEnumerable<GameObject> gone)
+        {
+            var set = new HashSet<GameObject>(gone);
+            foreach (var p in touching.Keys.Where(k => set.Contains(k.Item1.gameObject) || set.Contains(k.Item2.gameObject)).ToArray())
+            {
+                touching.Remove(p);
+                Send(p, "Exit");
+            }
+        }
 
         internal static IEnumerable<Collider2D> Colliders(int layerMask) =>
             Engine.SceneObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
@@ -218,7 +227,7 @@ namespace UnityEngine
             foreach (var p in touching.Keys.Where(k => !now.Contains(k)).ToArray())
             {
                 touching.Remove(p);
-                Send(p, "Exit");   // also when one side was disabled or destroyed, as Unity does
+                Send(p, "Exit");   // also when one side was disabled, as Unity does
             }
         }
 

@@ -53,7 +53,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
-        if (!ExpectErrors && PlayerLoop.Errors.Count > 0) throw PlayerLoop.Errors[0];
+        if (!ExpectErrors && PlayerLoop.Errors.Count > 0) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(PlayerLoop.Errors[0]).Throw();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }
 }

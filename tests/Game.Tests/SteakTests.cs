@@ -384,6 +384,7 @@ public class SteakTests : GameTest
     [Fact]
     public void TenderisingScoresByShareOfHitsAndWaitsForTheHammer()
     {
+        GameData2.CurrentOrderID = 1;   // one meat on the board
         Sound();
         HammerScene();
         PlayerLoop.Frame();
