@@ -10,10 +10,28 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> initialStatics;
+
     protected GameTest()
     {
+        RestoreStatics();
         PlayerLoop.Reset(DataDir);
         UnityEngine.Random.InitState(7);
+    }
+
+    /// <summary>The game's static fields start each test as they were at the first, as on a new start of the game.</summary>
+    static void RestoreStatics()
+    {
+        const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+        if (initialStatics == null)
+        {
+            initialStatics = new System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object>();
+            foreach (var t in typeof(GameData2).Assembly.GetTypes())
+                if (!t.ContainsGenericParameters)
+                    foreach (var f in t.GetFields(all))
+                        if (!f.IsInitOnly && !f.IsLiteral) initialStatics[f] = f.GetValue(null);
+        }
+        foreach (var kv in initialStatics) kv.Key.SetValue(null, kv.Value);
     }
 
     /// <summary>A main camera at the origin, as every scene has.</summary>
