@@ -34,35 +34,20 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.localPosition.x, (p, end) =>
-            {
-                Vector3 v = target.localPosition;
-                v.x = Snap(Lerp(start, endValue, p, end), snapping);
-                target.localPosition = v;
-            });
+            return Float(target, duration, endValue, snapping, () => target.localPosition.x,
+                x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z));
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.localPosition.y, (p, end) =>
-            {
-                Vector3 v = target.localPosition;
-                v.y = Snap(Lerp(start, endValue, p, end), snapping);
-                target.localPosition = v;
-            });
+            return Float(target, duration, endValue, snapping, () => target.localPosition.y,
+                y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z));
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.position.x, (p, end) =>
-            {
-                Vector3 v = target.position;
-                v.x = Snap(Lerp(start, endValue, p, end), snapping);
-                target.position = v;
-            });
+            return Float(target, duration, endValue, snapping, () => target.position.x,
+                x => target.position = new Vector3(x, target.position.y, target.position.z));
         }
 
         // ---- Transform: scale --------------------------------------------------------------------
@@ -93,25 +78,13 @@ namespace DG.Tweening
         /// <summary>Rotates the world Euler angles (eulerAngles) to endValue.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 start = Vector3.zero;
-            Vector3 delta = Vector3.zero;
-            return Make(target, duration, () =>
-            {
-                start = target.eulerAngles;
-                delta = AngleDelta(start, endValue);
-            }, (p, end) => target.eulerAngles = end ? endValue : start + delta * p);
+            return Angles(target, duration, endValue, () => target.eulerAngles, e => target.eulerAngles = e);
         }
 
         /// <summary>Rotates the local Euler angles (localEulerAngles) to endValue.</summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 start = Vector3.zero;
-            Vector3 delta = Vector3.zero;
-            return Make(target, duration, () =>
-            {
-                start = target.localEulerAngles;
-                delta = AngleDelta(start, endValue);
-            }, (p, end) => target.localEulerAngles = end ? endValue : start + delta * p);
+            return Angles(target, duration, endValue, () => target.localEulerAngles, e => target.localEulerAngles = e);
         }
 
         /// <summary>Punches the local Euler angles by punch degrees and returns to the start.</summary>
@@ -127,33 +100,21 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.anchoredPosition.x, (p, end) =>
-            {
-                Vector2 v = target.anchoredPosition;
-                v.x = Lerp(start, endValue, p, end);
-                target.anchoredPosition = v;
-            });
+            return Float(target, duration, endValue, false, () => target.anchoredPosition.x,
+                x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y));
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.anchoredPosition.y, (p, end) =>
-            {
-                Vector2 v = target.anchoredPosition;
-                v.y = Lerp(start, endValue, p, end);
-                target.anchoredPosition = v;
-            });
+            return Float(target, duration, endValue, false, () => target.anchoredPosition.y,
+                y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y));
         }
 
         // ---- Camera ------------------------------------------------------------------------------
 
         public static Tweener DOOrthoSize(this Camera target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.orthographicSize,
-                (p, end) => target.orthographicSize = Lerp(start, endValue, p, end));
+            return Float(target, duration, endValue, false, () => target.orthographicSize, v => target.orthographicSize = v);
         }
 
         public static Tweener DOShakePosition(this Camera target, float duration, float strength, int vibrato,
@@ -191,37 +152,17 @@ namespace DG.Tweening
 
         // ---- Fades (alpha of the color) ----------------------------------------------------------
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
+        /// <summary>Fades an Image's or a Text's alpha.</summary>
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.color.a, (p, end) =>
-            {
-                Color c = target.color;
-                c.a = Lerp(start, endValue, p, end);
-                target.color = c;
-            });
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-        {
-            float start = 0f;
-            return Make(target, duration, () => start = target.color.a, (p, end) =>
-            {
-                Color c = target.color;
-                c.a = Lerp(start, endValue, p, end);
-                target.color = c;
-            });
+            return Float(target, duration, endValue, false, () => target.color.a,
+                a => target.color = new Color(target.color.r, target.color.g, target.color.b, a));
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.color.a, (p, end) =>
-            {
-                Color c = target.color;
-                c.a = Lerp(start, endValue, p, end);
-                target.color = c;
-            });
+            return Float(target, duration, endValue, false, () => target.color.a,
+                a => target.color = new Color(target.color.r, target.color.g, target.color.b, a));
         }
 
         // ---- helpers -----------------------------------------------------------------------------
@@ -230,6 +171,26 @@ namespace DG.Tweening
             bool useEase = true)
         {
             return TweenRunner.Add(new Tweener(target, duration, begin, update, useEase));
+        }
+
+        /// <summary>Moves one float from its value at the first step to endValue.</summary>
+        private static Tweener Float(UnityEngine.Object target, float duration, float endValue, bool snapping,
+            Func<float> get, Action<float> set)
+        {
+            float start = 0f;
+            return Make(target, duration, () => start = get(), (p, end) => set(Snap(Lerp(start, endValue, p, end), snapping)));
+        }
+
+        /// <summary>Turns Euler angles to endValue, each by its shortest way round.</summary>
+        private static Tweener Angles(Transform target, float duration, Vector3 endValue, Func<Vector3> get, Action<Vector3> set)
+        {
+            Vector3 start = Vector3.zero;
+            Vector3 delta = Vector3.zero;
+            return Make(target, duration, () =>
+            {
+                start = get();
+                delta = AngleDelta(start, endValue);
+            }, (p, end) => set(end ? endValue : start + delta * p));
         }
 
         // Unclamped (an OutBack ease goes past 1 on the way); exactly b at the end.
