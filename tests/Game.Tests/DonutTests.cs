@@ -9,17 +9,7 @@ public class DonutTests : GameTest
 {
     static readonly Vector3 Bowl = new Vector3(2.5f, 1, 0);
 
-    static GameObject Fx => PlayerLoop.Prefab("Fx");
-
     static Sprite[] Sprites(string n, int count) => Enumerable.Range(0, count).Select(i => new Sprite { name = n + i }).ToArray();
-
-    static GameObject Child(GameObject parent, string name, Vector3 local = default)
-    {
-        var g = new GameObject(name);
-        g.transform.SetParent(parent.transform);
-        g.transform.localPosition = local;
-        return g;
-    }
 
     static GameObject Polygon(GameObject g, float half = 0.5f)
     {

@@ -10,11 +10,9 @@ public class DumplingTests : GameTest
 {
     static void Post(string name, object data = null) => NotificationCenter.DefaultCenter().PostNotification(null, name, data);
 
-    static GameObject Child(GameObject parent, string name, Vector3 local = default)
+    static new GameObject Child(GameObject parent, string name, Vector3 local = default)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = local;
+        var go = GameTest.Child(parent, name, local);
         go.AddComponent<SpriteRenderer>().enabled = false;
         return go;
     }

@@ -7,12 +7,6 @@ public class FruitTests : GameTest
 {
     static AudioClip[] Clip(string name) => new[] { new AudioClip { name = name } };
 
-    static GameObject Child(string name, Transform parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
 
     // ---- fruit sorting ----
 
@@ -131,9 +125,9 @@ public class FruitTests : GameTest
             c.isTrigger = true;
             var card = g.AddComponent<MatchCard>();
             card.ObjectName = f;
-            card.MatchCardText = Child("text", g.transform);
+            card.MatchCardText = Child(g, "text");
             card.MatchCardText.AddComponent<SpriteRenderer>().enabled = false;
-            card.MatchCardPic = Child("pic", g.transform);
+            card.MatchCardPic = Child(g, "pic");
             card.MatchCardPic.AddComponent<SpriteRenderer>();
             card.SpriteColored = new Sprite { name = "colored" };
             card.ParticleComplete = new GameObject("Sparkle");

@@ -56,6 +56,18 @@ public abstract class GameTest : IDisposable
         return sm;
     }
 
+    /// <summary>A child object at a local position, as a scene nests it.</summary>
+    protected static GameObject Child(GameObject parent, string name, Vector3 local = default)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.transform.localPosition = local;
+        return go;
+    }
+
+    /// <summary>A particle or effect prefab whose look is art.</summary>
+    protected static GameObject Fx => PlayerLoop.Prefab("Fx");
+
     protected static GameObject Box(string name, Vector3 pos, string tag = "Untagged", float size = 1)
     {
         var go = new GameObject(name) { tag = tag };

@@ -9,7 +9,8 @@ public class HotPotTests : GameTest
     static readonly string[] Dishes = { "BaiCai", "MeetBall", "Beef", "Chicken", "BambooShoots", "Fish", "Tofu" };
     static readonly Vector3 LeftPot = new Vector3(0, 0, 0), RightPot = new Vector3(3, 0, 0), Mouth = new Vector3(5, 2, 0);
 
-    internal static GameObject Child(GameObject parent, string name, Vector3 pos)
+    /// <summary>A child object at a world position.</summary>
+    internal static GameObject ChildAt(GameObject parent, string name, Vector3 pos)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform);
@@ -17,7 +18,7 @@ public class HotPotTests : GameTest
         return go;
     }
 
-    internal static GameObject WithCanvas(string name) { var go = new GameObject(name); Child(go, "Canvas", Vector3.zero).AddComponent<Canvas>(); return go; }
+    internal static GameObject WithCanvas(string name) { var go = new GameObject(name); ChildAt(go, "Canvas", Vector3.zero).AddComponent<Canvas>(); return go; }
 
     internal static GameObject AddScorePrefab() =>
         PlayerLoop.Prefab("AddScore2", g => { g.AddComponent<Rigidbody2D>().gravityScale = 0; g.AddComponent<AddScore2>().text1 = g.AddComponent<TextMesh>(); });
@@ -46,7 +47,7 @@ public class HotPotTests : GameTest
             {
                 g.transform.position = new Vector3(-12, -3.5f, 0);
                 g.AddComponent<EnterExit>().EnterPos = new Vector3(-6, -3.5f, 0);
-                var food = Child(g, "Food" + dish, g.transform.position);
+                var food = ChildAt(g, "Food" + dish, g.transform.position);
                 food.tag = "Ingrediant";
                 food.AddComponent<BoxCollider2D>();
                 food.AddComponent<FoodDrag>();
@@ -56,9 +57,9 @@ public class HotPotTests : GameTest
                 g.tag = "Ingrediant";
                 g.AddComponent<BoxCollider2D>();
                 var e = g.AddComponent<BaiCaiEatable>();
-                e.ChilliSauceOnFood = Child(g, "chilli", Vector3.zero); e.ChilliSauceOnFood.AddComponent<SpriteRenderer>();
-                e.SoySauceOnFood = Child(g, "soy", Vector3.zero); e.SoySauceOnFood.AddComponent<SpriteRenderer>();
-                e.SeasomSauceOnFood = Child(g, "sesame", Vector3.zero); e.SeasomSauceOnFood.AddComponent<SpriteRenderer>();
+                e.ChilliSauceOnFood = ChildAt(g, "chilli", Vector3.zero); e.ChilliSauceOnFood.AddComponent<SpriteRenderer>();
+                e.SoySauceOnFood = ChildAt(g, "soy", Vector3.zero); e.SoySauceOnFood.AddComponent<SpriteRenderer>();
+                e.SeasomSauceOnFood = ChildAt(g, "sesame", Vector3.zero); e.SeasomSauceOnFood.AddComponent<SpriteRenderer>();
             });
         }
         float x = -5;
@@ -74,7 +75,7 @@ public class HotPotTests : GameTest
             g.AddComponent<Animator>();
             var eat = g.AddComponent<charactorEat>();
             eat.clipsTasteGood = eat.clipsTasteBad = new[] { Resources.Load<AudioClip>("taste") };
-            Child(g, "mouth", Mouth);
+            ChildAt(g, "mouth", Mouth);
         });
 
         new GameObject("DataBaseHotPot").AddComponent<DataBaseHotPot>();
@@ -84,9 +85,9 @@ public class HotPotTests : GameTest
         var d = dialog.AddComponent<floatingDialog>();
         d.MethodName = "HotPotManager_CreateFood";
         d.Sprites = new[] { Resources.Load<Sprite>("spicy"), Resources.Load<Sprite>("plain") };
-        (d.FloatingOrder = Child(dialog, "order", Vector3.zero)).AddComponent<SpriteRenderer>();
-        (d.FloatingPlus = Child(dialog, "plus", Vector3.zero)).AddComponent<SpriteRenderer>();
-        (d.FloatingFlavor = Child(dialog, "flavor", Vector3.zero)).AddComponent<SpriteRenderer>();
+        (d.FloatingOrder = ChildAt(dialog, "order", Vector3.zero)).AddComponent<SpriteRenderer>();
+        (d.FloatingPlus = ChildAt(dialog, "plus", Vector3.zero)).AddComponent<SpriteRenderer>();
+        (d.FloatingFlavor = ChildAt(dialog, "flavor", Vector3.zero)).AddComponent<SpriteRenderer>();
         Pot<FoodInLeftPot>("FoodInLeftPot", LeftPot);
         Pot<FoodInRightPot>("FoodInRightPot", RightPot);
         new GameObject("Pot1");

@@ -17,7 +17,7 @@ public class RoastDuckTests : GameTest
         g.tag = "Ingrediant";
         g.AddComponent<PolygonCollider2D>();
         g.AddComponent<Rigidbody2D>().gravityScale = 0;
-        Child(g, "BrushPoint", new Vector3(4.5f, -3, -1)).AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        ChildAt(g, "BrushPoint", new Vector3(4.5f, -3, -1)).AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         g.AddComponent<T>();
     });
 
@@ -57,7 +57,7 @@ public class RoastDuckTests : GameTest
     {
         MainCamera();
         var m = new GameObject("SliceManager").AddComponent<SliceManager>();
-        var knife = Child(m.gameObject, "Knife", Vector3.zero);
+        var knife = ChildAt(m.gameObject, "Knife", Vector3.zero);
         knife.AddComponent<TrailRenderer>();
         knife.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         m.Foods = Enumerable.Range(0, dishes).Select(k => PlayerLoop.Prefab("Duck" + k, g =>
@@ -95,7 +95,7 @@ public class RoastDuckTests : GameTest
     {
         g.transform.position = Wrap;
         var c = g.AddComponent<BoxCollider2D>(); c.size = new Vector2(3, 3); c.isTrigger = true;
-        SpriteRenderer Part(string n, Vector3 at) => Child(g, n, at).AddComponent<SpriteRenderer>();
+        SpriteRenderer Part(string n, Vector3 at) => ChildAt(g, n, at).AddComponent<SpriteRenderer>();
         g.AddComponent<WrapperStatic>().SauceOnWrapper = Part("sauce", Wrap).gameObject;
         var ing = g.AddComponent<WrapperIngrediant>();
         ing.enabled = false;
@@ -119,7 +119,7 @@ public class RoastDuckTests : GameTest
     static GameObject Plate(string name, string ingredient, Vector3 at) => PlayerLoop.Prefab(name, g =>
     {
         g.transform.position = at;
-        var i = Child(g, ingredient, at);
+        var i = ChildAt(g, ingredient, at);
         i.tag = "Ingrediant";
         i.AddComponent<BoxCollider2D>();
         i.AddComponent<PutTogetherIngrediant>();

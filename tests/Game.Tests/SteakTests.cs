@@ -16,14 +16,6 @@ public class SteakTests : GameTest
         return g;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var g = new GameObject(name);
-        g.transform.SetParent(parent.transform);
-        g.transform.localPosition = Vector3.zero;
-        return g;
-    }
-
     /// <summary>The three star images of a score panel (SteakRawHit, UI_CookPercentage).</summary>
     static void Stars(Component c)
     {
@@ -40,8 +32,6 @@ public class SteakTests : GameTest
         Child(next.gameObject, "Button").AddComponent<Image>().enabled = false;
         return next;
     }
-
-    static GameObject Fx => PlayerLoop.Prefab("Fx");
 
     /// <summary>The SteakHammer scene: the two raw meats MeetCreator picks from, the hit mask, the stars.</summary>
     static void HammerScene()
