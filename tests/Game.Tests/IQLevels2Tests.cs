@@ -14,25 +14,7 @@ public class IQLevels2Tests : GameTest
         Sound();
         GameData2.ListIQ = null;
         GameData2.SetIQIndex(iq);
-        T Ui<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
-        var panel = new GameObject("Panel_Clear");
-        panel.SetActive(false);
-        var clear = panel.AddComponent<Panel_Clear>();
-        clear.GoNewReocord = new GameObject("NewRecord");
-        clear.GoParticle = new GameObject("Particle");
-        clear.Star1 = Ui<Image>("Star1"); clear.Star2 = Ui<Image>("Star2"); clear.Star3 = Ui<Image>("Star3");
-        clear.TextTime = Ui<Text>("Time"); clear.TextBest = Ui<Text>("Best"); clear.TextCoin = Ui<Text>("Coin");
-        clear.TextScore = Ui<Text>("Score"); clear.TextPotionAddTime = Ui<Text>("Potion"); clear.TextAnswer = Ui<Text>("Answer");
-        var ui = Ui<UICommon>("UICommon");
-        ui.PanelClear = clear;
-        ui.TimeSlider = Ui<Slider>("TimeSlider");
-        ui.AddTimeSlider = Ui<Image>("AddTimeSlider");
-        ui.AnswerSlider = Ui<Image>("AnswerSlider");
-        ui.UI_TimeIsUp = new GameObject("UI_TimeIsUp");
-        ui.UI_KeepTrying = new GameObject("UI_KeepTrying");
-        ui.TimeText = Ui<Text>("TimeText"); ui.CoinText = Ui<Text>("CoinText");
-        ui.ItemAddTimeText = Ui<Text>("AddTimeText"); ui.ItemAnswerText = Ui<Text>("AnswerText");
-        return ui;
+        return IQScene.Hud();
     }
 
     /// <summary>UICommon scored the level once: index moved on by one, 2 coins paid, Panel_Clear shown.</summary>
