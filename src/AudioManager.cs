@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,8 +16,6 @@ public class AudioManager : Singleton<AudioManager>
     private const string MuteEffectKey = "MuteEffect";
     private const string MuteVoiceKey = "MuteVoice";
 
-    private bool _isInit = false;
-
     private AudioSource _bgmSource;
     // One-shot effects overlap on this source; a looping effect gets its own.
     private AudioSource _effectSource;
@@ -28,23 +25,11 @@ public class AudioManager : Singleton<AudioManager>
     private bool _muteEffect;
     private bool _muteVoice;
 
-    private Dictionary<string, AudioClip> _clips = new Dictionary<string, AudioClip>();
-
+    /// <summary>
+    /// Adds the sources and reads the saved flags.
+    /// </summary>
     void Awake()
     {
-        Init();
-    }
-
-    /// <summary>
-    /// Adds the sources and reads the saved flags. Run from Awake, and from every public method
-    /// in case one is called first.
-    /// </summary>
-    private void Init()
-    {
-        if (_isInit)
-            return;
-        _isInit = true;
-
         _bgmSource = gameObject.AddComponent<AudioSource>();
         _bgmSource.playOnAwake = false;
         _bgmSource.loop = true;
@@ -71,7 +56,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void PlayEffect(string effectName, bool loop = false)
     {
-        Init();
         if (_muteEffect)
             return;
 
@@ -98,7 +82,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void PlayBGM(string bgmName)
     {
-        Init();
         AudioClip clip = LoadClip(BGMPath + bgmName);
         if (clip == null)
             return;
@@ -119,7 +102,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void StopAllEffectAndVoice()
     {
-        Init();
         StopEffects();
         if (VoiceManager.Instance != null)
         {
@@ -129,19 +111,16 @@ public class AudioManager : Singleton<AudioManager>
 
     public bool IsMuteBGM()
     {
-        Init();
         return _muteBGM;
     }
 
     public bool IsMuteEffect()
     {
-        Init();
         return _muteEffect;
     }
 
     public bool IsMuteVoice()
     {
-        Init();
         return _muteVoice;
     }
 
@@ -150,7 +129,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void OnClickBGM()
     {
-        Init();
         _muteBGM = !_muteBGM;
         SaveFlag(MuteBGMKey, _muteBGM);
 
@@ -169,7 +147,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void OnClickEffect()
     {
-        Init();
         _muteEffect = !_muteEffect;
         SaveFlag(MuteEffectKey, _muteEffect);
 
@@ -184,7 +161,6 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void OnClickVoice()
     {
-        Init();
         _muteVoice = !_muteVoice;
         SaveFlag(MuteVoiceKey, _muteVoice);
         ApplyVoiceMute();
@@ -211,22 +187,15 @@ public class AudioManager : Singleton<AudioManager>
     }
 
     /// <summary>
-    /// Loads a clip from Resources once and keeps it. A missing clip is logged and not kept, so
-    /// it is looked up again next time.
+    /// The clip at Resources/path (Resources keeps what it has loaded); a missing one is logged.
     /// </summary>
     private AudioClip LoadClip(string path)
     {
-        AudioClip clip;
-        if (_clips.TryGetValue(path, out clip) && clip != null)
-            return clip;
-
-        clip = Resources.Load<AudioClip>(path);
+        AudioClip clip = Resources.Load<AudioClip>(path);
         if (clip == null)
         {
             Debug.Log("AudioManager: no clip at Resources/" + path);
-            return null;
         }
-        _clips[path] = clip;
         return clip;
     }
 }
