@@ -154,7 +154,7 @@ namespace UnityEngine
         /// <summary>The folder text assets are read from: Resources/ at the repo's root.</summary>
         public static string Folder => Path.Combine(Application.RepoRoot(), "Resources");
 
-        public static Object Load(string path) => Load(path, typeof(GameObject)) ?? Load(path, typeof(TextAsset)) ?? Load(path, typeof(AudioClip));
+        public static Object Load(string path) => Load(path, typeof(GameObject));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type t)
         {
