@@ -44,7 +44,6 @@ namespace DragonBones
         /// <summary>Name passed to Play.</summary>
         public string name;
 
-        internal int playTimes;
         internal float duration;   // seconds until completion; < 0 means never (looping)
         internal float elapsed;
         internal bool finished;
@@ -72,7 +71,6 @@ namespace DragonBones
         {
             AnimationState state = new AnimationState();
             state.name = animationName;
-            state.playTimes = playTimes;
             if (playTimes == 0) state.duration = -1f;
             else if (playTimes < 0) state.duration = SecondsPerPlay;
             else state.duration = SecondsPerPlay * playTimes;

@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> timedDestroys = new List<(Object, float)>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        internal static bool InFrame;
 
         internal static void Reset()
         {

@@ -122,7 +122,6 @@ namespace UnityEngine
         {
             var s = kind + (m is null ? "Null" : m.ToString());
             PlayerLoop.Log.Add(s);
-            if (PlayerLoop.Echo) Console.WriteLine(s);
         }
         public static void Log(object m) => Write("", m);
         public static void Log(object m, Object context) => Write("", m);

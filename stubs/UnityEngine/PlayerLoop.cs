@@ -15,7 +15,6 @@ namespace UnityEngine
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Every line the scripts logged.</summary>
         public static readonly List<string> Log = new List<string>();
-        public static bool Echo = false;
         internal static string pendingScene;
 
         /// <summary>Starts afresh: no objects, scenes, assets, time, input or saved data in memory.</summary>
@@ -55,24 +54,19 @@ namespace UnityEngine
         public static void Frame()
         {
             if (pendingScene != null) DoLoad();
-            Engine.InFrame = true;
-            try
-            {
-                Time.Advance();
-                if (inputs.Count > 0) inputs.Dequeue()(); else Input.Hold();
-                Engine.RunStarts();
-                PhysicsWorld.Step();
-                Engine.Broadcast("Update");
-                Engine.RunCoroutines(false);
-                Engine.RunInvokes();
-                Engine.Broadcast("LateUpdate");
-                Event.current = new Event { type = Input.GuiEvent, mousePosition = Input.mousePosition };
-                Engine.Broadcast("OnGUI");
-                Engine.RunCoroutines(true);
-                Engine.RunTimedDestroys();
-                Engine.FlushDestroys();
-            }
-            finally { Engine.InFrame = false; }
+            Time.Advance();
+            if (inputs.Count > 0) inputs.Dequeue()(); else Input.Hold();
+            Engine.RunStarts();
+            PhysicsWorld.Step();
+            Engine.Broadcast("Update");
+            Engine.RunCoroutines(false);
+            Engine.RunInvokes();
+            Engine.Broadcast("LateUpdate");
+            Event.current = new Event { type = Input.GuiEvent, mousePosition = Input.mousePosition };
+            Engine.Broadcast("OnGUI");
+            Engine.RunCoroutines(true);
+            Engine.RunTimedDestroys();
+            Engine.FlushDestroys();
             if (pendingScene != null) DoLoad();
         }
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
