@@ -43,6 +43,7 @@ public class charactorCreator : MonoBehaviour
 
     private void CreateanAnimal()
     {
+        this.currentAnimal = Instantiate(this.animalToCreate[Random.Range(0, this.animalToCreate.Length)], this.transform.position, Quaternion.identity);
         this.currentAnimal.GetComponent<Animator>().SetTrigger("WantaTable");
     }
 

@@ -22,6 +22,7 @@ public class charactorEnterToShop : MonoBehaviour {
   private void Start()
   {
     this.charactorCreator = GameObject.Find("charactorCreator");
+    this.doorCurtain = GameObject.Find("doorCurtain").transform;
   }
 
   private void Update() {

@@ -386,7 +386,6 @@ namespace UnityEngine
         {
             foreach (var f in Fields(c.GetType()))
             {
-                if (f.IsInitOnly) continue;
                 var v = f.GetValue(c);
                 if (v == null) continue;
                 if (v is Object) { if (map.TryGetValue(v, out var n)) f.SetValue(c, n); }
@@ -402,7 +401,7 @@ namespace UnityEngine
                     foreach (var e in l) nl.Add(e != null && map.TryGetValue(e, out var n) ? n : e);
                     f.SetValue(c, nl);
                 }
-                else if (v is Delegate || v is IDictionary) continue;
+                else if (v is IDictionary d) f.SetValue(c, Activator.CreateInstance(v.GetType(), d));
             }
         }
     }

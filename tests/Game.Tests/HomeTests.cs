@@ -110,21 +110,24 @@ public class HomeTests : GameTest
         MainCamera();
         Sound();
         var creators = new GameObject("charactorCreator");
-        var creator = new GameObject("creator");
-        creator.SetActive(false);   // its restaurant fields are scene data this street test does not need
-        creator.AddComponent<charactorCreator>().enabled = true;
-        creator.transform.SetParent(creators.transform);
+        var animal = PlayerLoop.Prefab("Animal", g => g.AddComponent<Animator>());
+        var creator = Child(creators, "creator");
+        creator.SetActive(false);
+        creator.AddComponent<charactorCreator>().animalToCreate = new[] { animal };
+        creator.SetActive(true);
         var curtain = Box("doorCurtain", new Vector3(4, 0, 0));
         curtain.GetComponent<BoxCollider2D>().enabled = false;
         var cat = Box("Cat", new Vector3(-2, 0, 0), "Player");
         cat.AddComponent<Rigidbody2D>().gravityScale = 0;
-        var enter = cat.AddComponent<charactorEnterToShop>();
-        typeof(charactorEnterToShop).GetField("doorCurtain", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(enter, curtain.transform);
-        Box("Dog", new Vector3(-5, 0, 0), "Player");
+        cat.AddComponent<charactorEnterToShop>();
+        Box("Dog", new Vector3(-5, 0, 0), "Player").AddComponent<charactorEnterToShop>();
         PlayerLoop.Frame();
+        Assert.Equal(new[] { "WantaTable" }, GameObject.Find("Animal(Clone)").GetComponent<Animator>().Triggers);
+        Assert.Empty(animal.GetComponent<Animator>().Triggers);
 
         PlayerLoop.Tap(new Vector3(-2, 0, 0));
-        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        Assert.Equal(new[] { cat }, GameObject.FindGameObjectsWithTag("Player"));
+        Assert.False(creator.GetComponent<charactorCreator>().enabled);
         Assert.True(curtain.GetComponent<BoxCollider2D>().enabled);
         Assert.True(cat.GetComponent<Rigidbody2D>().velocity.x > 0);
     }
