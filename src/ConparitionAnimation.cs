@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class ConparitionAnimation : MonoBehaviour {
     public AudioClip ClipGaGa;
-    public bool Peeked = false;
 
     void Start() {
 
@@ -13,13 +12,11 @@ public class ConparitionAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// Posts the win, unless the answer was revealed (Peeked, set by TestA32GameManager): that
-    /// reveal has already won through UICommon.
+    /// Posts the win directly. This means a revealed answer that activates this animation also
+    /// reaches "WinTheGame" if this is called.
     /// </summary>
     public void Finish() {
-        if (!Peeked) {
-            NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
-        }
+        NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
     }
 
     // Update is called once per frame

@@ -33,7 +33,6 @@ public class TestA32GameManager : MonoBehaviour {
         Conparitioinssss.SetActive(false);
         ConparitionPad.SetActive(false);
         ConparitionAnimation.SetActive(true);
-        ConparitionAnimation.GetComponent<ConparitionAnimation>().Peeked = true;
     }
 
     // Update is called once per frame

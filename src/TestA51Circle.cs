@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Target circle: a right answer or an answer reveal hides the wrong options; a right answer
-/// reports a win after a fixed wait. Peeked marks a revealed answer, which UICommon has already
-/// won, so it blocks that report.
+/// Target circle: a right answer or an answer reveal hides the wrong options and reports a win
+/// after a fixed wait.
 /// </summary>
 public class TestA51Circle : MonoBehaviour
 {
     public AudioClip[] ClipVoices;
     public AudioClip ClipWrong;
-    public bool Peeked = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -22,7 +20,6 @@ public class TestA51Circle : MonoBehaviour
     void GameManagerA11_LookAtAnswer()
     {
         Debug.Log("GameManagerA11_LookAtAnswer()");
-        Peeked = true;
         gameObject.GetComponent<Animator>().SetTrigger("Right");
         // Each object tagged "Shop" must carry InnerCircleOption or this loop throws.
         GameObject[] ShopGroup = GameObject.FindGameObjectsWithTag("Shop");
@@ -69,10 +66,7 @@ public class TestA51Circle : MonoBehaviour
     {
         // Eight seconds leaves room for the "Right" animation and its voice clips before the win.
         yield return new WaitForSeconds(8);
-        if (!Peeked)
-        {
-            NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
-        }
+        NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
     }
 
     /// <summary>

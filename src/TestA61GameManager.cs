@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Find-the-target game: four target names must each be reported once before the win notice goes
-/// out. Peeked marks a revealed answer, which UICommon has already won, so it blocks the win.
+/// out.
 /// </summary>
 public class TestA61GameManager : MonoBehaviour
 {
@@ -18,7 +18,6 @@ public class TestA61GameManager : MonoBehaviour
     private bool ToyCarFound = false;
     private bool FlowerFound = false;
     private bool BellFound = false;
-    public bool Peeked = false;
 
     // Use this for initialization
     void Awake()
@@ -57,7 +56,6 @@ public class TestA61GameManager : MonoBehaviour
 
     void GameManagerA11_LookAtAnswer()
     {
-        Peeked = true;
         StartCoroutine(StartLookAtAnswer());
     }
 
@@ -82,6 +80,9 @@ public class TestA61GameManager : MonoBehaviour
         }
 
         yield return new WaitForSeconds(0.8f);
+
+        // 通过游戏
+        NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
     }
 
 
@@ -110,7 +111,7 @@ public class TestA61GameManager : MonoBehaviour
         }
 
         // Reports arriving after all four are found post WinTheGame again.
-        if (AppleFound && ToyCarFound && FlowerFound && BellFound && !Peeked)
+        if (AppleFound && ToyCarFound && FlowerFound && BellFound)
         {
             NotificationCenter.DefaultCenter().PostNotification(this, "WinTheGame");
         }

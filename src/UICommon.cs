@@ -268,7 +268,9 @@ public class UICommon : MonoBehaviour {
              return TotalInt;
          }
     }
+    /// <summary>A level is won once: the clear panel, shown by the first win, marks it won.</summary>
     void WinTheGame() {
+        if (PanelClear.gameObject.activeSelf) return;
         StopCountDown = true;
         PanelClear.gameObject.SetActive(true);
         //判断星星的个数
