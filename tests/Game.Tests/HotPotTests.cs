@@ -18,7 +18,7 @@ public class HotPotTests : GameTest
         return go;
     }
 
-    internal static GameObject WithCanvas(string name) { var go = new GameObject(name); ChildAt(go, "Canvas", Vector3.zero).AddComponent<Canvas>(); return go; }
+    internal static GameObject WithCanvas(string name, bool shown = true) { var go = new GameObject(name); ChildAt(go, "Canvas", Vector3.zero).AddComponent<Canvas>().enabled = shown; return go; }
 
     internal static GameObject AddScorePrefab() =>
         PlayerLoop.Prefab("AddScore2", g => { g.AddComponent<Rigidbody2D>().gravityScale = 0; g.AddComponent<AddScore2>().text1 = g.AddComponent<TextMesh>(); });

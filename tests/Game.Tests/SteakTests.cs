@@ -395,9 +395,19 @@ public class SteakTests : GameTest
         Sound();
         MainCamera();
         Board<DecorationBoard>();
+        var ui = new GameObject("UI_Stars").AddComponent<UI_Stars>();
+        ui.StarCanvas = Child(ui.gameObject, "Canvas");
+        ui.StarCanvas.SetActive(false);
+        ui.Stars = Enumerable.Range(0, 5).Select(i => Child(ui.StarCanvas, "Star" + i).AddComponent<Image>()).ToArray();
         GameData2.Piece3Score = 0;
         var far = Dressing("Far", -6, 1, 1);
-        DropOnTarget(far, 0.6f);
+        PlayerLoop.PressAt(far.transform.position); PlayerLoop.Frame();
+        PlayerLoop.MoveTo(Target + new Vector3(0.15f, 0, 0)); PlayerLoop.Frame();
+        Assert.True(ui.StarCanvas.activeSelf);
+        Assert.Equal(new[] { true, true, true, true, false }, ui.Stars.Select(i => i.enabled));   // 4 stars at 0.15
+        PlayerLoop.MoveTo(Target + new Vector3(0.6f, 0, 0)); PlayerLoop.Frame();
+        PlayerLoop.ReleaseAt(Target + new Vector3(0.6f, 0, 0)); PlayerLoop.Frame();
+        Assert.False(ui.StarCanvas.activeSelf);
         PlayerLoop.Frame();
         Assert.Equal(new Vector3(-6, -3, 0), far.transform.position);   // beyond MinDistance: back home, no score
         var stars = new List<int>();
