@@ -67,10 +67,7 @@ namespace DG.Tweening
 
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10)
         {
-            Vector3 start = Vector3.zero;
-            return Make(target, duration, () => start = target.localScale,
-                (p, end) => target.localScale = end ? start : start + punch * PunchFactor(p, vibrato),
-                false);
+            return Punch(target, duration, punch, vibrato, () => target.localScale, v => target.localScale = v);
         }
 
         // ---- Transform: rotation -----------------------------------------------------------------
@@ -90,10 +87,7 @@ namespace DG.Tweening
         /// <summary>Punches the local Euler angles by punch degrees and returns to the start.</summary>
         public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10)
         {
-            Vector3 start = Vector3.zero;
-            return Make(target, duration, () => start = target.localEulerAngles,
-                (p, end) => target.localEulerAngles = end ? start : start + punch * PunchFactor(p, vibrato),
-                false);
+            return Punch(target, duration, punch, vibrato, () => target.localEulerAngles, v => target.localEulerAngles = v);
         }
 
         // ---- RectTransform -----------------------------------------------------------------------
@@ -208,6 +202,14 @@ namespace DG.Tweening
         private static float Snap(float v, bool snapping)
         {
             return snapping ? (float)Math.Round(v) : v;
+        }
+
+        /// <summary>Swings the value by punch around its start, vibrato times, and returns it to the start.</summary>
+        private static Tweener Punch(Transform target, float duration, Vector3 punch, int vibrato, Func<Vector3> get, Action<Vector3> set)
+        {
+            Vector3 start = Vector3.zero;
+            return Make(target, duration, () => start = get(),
+                (p, end) => set(end ? start : start + punch * PunchFactor(p, vibrato)), false);
         }
 
         private static float PunchFactor(float t, int vibrato)
