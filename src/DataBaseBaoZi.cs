@@ -15,8 +15,9 @@ public class DataBaseBaoZi : MonoBehaviour
 		// flags.
 		if (!File.Exists (filepath)) {
 			// The jar URL points inside the Android package, which File cannot read directly. The
-			// bytes are read without waiting for the request to finish.
+			// bytes are read once the request has finished.
 			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/Game.db");
+			while (!www.isDone) { }
 			File.WriteAllBytes (filepath, www.bytes);
 		}
 		

@@ -14,8 +14,9 @@ public class DataBaseHotPot : MonoBehaviour
 		// Copying happens only when no local file exists, so player progress survives restarts.
 		if (!File.Exists (filepath)) {
 			// On Android the bundled database sits inside the package and must be read through
-			// this URL. The bytes are read without waiting for the request to finish.
+			// this URL. The bytes are read once the request has finished.
 			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/Game.db");
+			while (!www.isDone) { }
 			File.WriteAllBytes (filepath, www.bytes);
 		}
 		

@@ -15,8 +15,9 @@ public class DataBaseJiaoZi : MonoBehaviour
 		// progress.
 		if (!File.Exists (filepath)) {
 			// The jar URL reads the asset from inside the Android package. The bytes are read
-			// without waiting for the request to finish.
+			// once the request has finished.
 			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/Game.db");
+			while (!www.isDone) { }
 			File.WriteAllBytes (filepath, www.bytes);
 		}
 		

@@ -13,9 +13,10 @@ public class DataBaseSpringRoll : MonoBehaviour
 		
 		// Copying happens only on first run, so existing progress is kept.
 		if (!File.Exists (filepath)) {
-			// Reads the bundled asset from inside the Android package. The bytes are read without
-			// waiting for the request to finish.
+			// Reads the bundled asset from inside the Android package. The bytes are read once the
+			// request has finished.
 			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/Game.db");
+			while (!www.isDone) { }
 			File.WriteAllBytes (filepath, www.bytes);
 		}
 

@@ -271,6 +271,7 @@ public class GameData : MonoBehaviour
         if (!File.Exists(_dbPath))
         {
             WWW loadDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + "Game.db");
+            while (!loadDB.isDone) { }
             File.WriteAllBytes(_dbPath, loadDB.bytes);
         }
 
@@ -305,6 +306,7 @@ public class GameData : MonoBehaviour
         if (!File.Exists(_dbPath))
         {
             WWW loadDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + "Game.db");
+            while (!loadDB.isDone) { }
             File.WriteAllBytes(_dbPath, loadDB.bytes);
         }
 
@@ -345,6 +347,7 @@ public class GameData : MonoBehaviour
         if (!File.Exists(_dbPath))
         {
             WWW loadDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + "Game.db");
+            while (!loadDB.isDone) { }
             File.WriteAllBytes(_dbPath, loadDB.bytes);
         }
 

@@ -539,6 +539,7 @@ public class GameData2 : MonoBehaviour
             // assets. The same copy step is repeated in each loader below.
             var dbPath = "jar:file://" + Application.dataPath + "!/assets/Game.db";
             var loader = new WWW(dbPath);
+            while (!loader.isDone) { }
             File.WriteAllBytes(AssetDBPath, loader.bytes);
         }
 
@@ -584,6 +585,7 @@ public class GameData2 : MonoBehaviour
         {
             var dbPath = "jar:file://" + Application.dataPath + "!/assets/Game.db";
             var loader = new WWW(dbPath);
+            while (!loader.isDone) { }
             File.WriteAllBytes(AssetDBPath, loader.bytes);
         }
 
@@ -608,6 +610,7 @@ public class GameData2 : MonoBehaviour
         {
             var dbPath = "jar:file://" + Application.dataPath + "!/assets/Game.db";
             var loader = new WWW(dbPath);
+            while (!loader.isDone) { }
             File.WriteAllBytes(AssetDBPath, loader.bytes);
         }
 
@@ -817,6 +820,7 @@ public class GameData2 : MonoBehaviour
         {
             var dbPath = "jar:file://" + Application.dataPath + "!/assets/Game.db";
             var loader = new WWW(dbPath);
+            while (!loader.isDone) { }
             File.WriteAllBytes(AssetDBPath, loader.bytes);
         }
 

@@ -190,8 +190,10 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
+    /// <summary>Loads in the background, as the engine's does: bytes stay empty until isDone.</summary>
     public class WWW : IDisposable
     {
+        readonly System.Threading.Tasks.Task<byte[]> load;
         public WWW(string url)
         {
             this.url = url;
@@ -199,15 +201,15 @@ namespace UnityEngine
             int bang = url.IndexOf("!/assets/");
             if (url.StartsWith("jar:") && bang >= 0) path = Path.Combine(Application.streamingAssetsPath, url.Substring(bang + 9));
             else if (url.StartsWith("file://")) path = url.Substring(7);
-            bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
-            if (bytes.Length == 0) error = "not found: " + url;
+            // A read takes a moment, so a caller that does not wait finds it unfinished.
+            load = System.Threading.Tasks.Task.Delay(20).ContinueWith(_ => File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
         }
         public string url { get; }
-        public byte[] bytes { get; }
+        public byte[] bytes => isDone ? load.Result : new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
-        public bool isDone => true;
-        public string error { get; }
-        public float progress => 1;
+        public bool isDone => load.IsCompleted;
+        public string error => isDone && bytes.Length == 0 ? "not found: " + url : null;
+        public float progress => isDone ? 1 : 0;
         public void Dispose() { }
     }
 

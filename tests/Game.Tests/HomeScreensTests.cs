@@ -558,6 +558,55 @@ public class HomeScreensTests : GameTest
         Assert.Equal(new[] { "1:0:0", "2:0:3", "3:1:0" }, Rows("tb_baozi"));
     }
 
+    [Theory]
+    [InlineData("DataBaseBaoZi", "tb_baozi")]
+    [InlineData("DataBaseJiaoZi", "tb_jiaozi")]
+    [InlineData("DataBaseSpringRoll", "tb_springroll")]
+    [InlineData("DataBaseHotPot", "tb_hotpot")]
+    [InlineData("GameData.UpdateData", "tb_springroll")]
+    [InlineData("GameData.InitSpringRollCookingInfoList", "tb_springroll")]
+    [InlineData("GameData.InitBaoZiCookingInfoList", "tb_baozi")]
+    [InlineData("GameData2.InitHotPotList", "tb_hotpot")]
+    [InlineData("GameData2.UpdateData", "tb_baozi")]
+    [InlineData("GameData2.InitJiaoZiCookingInfoList", "tb_jiaozi")]
+    [InlineData("GameData2.InitBaoZiCookingInfoList", "tb_baozi")]
+    public void OnAFreshInstallTheFirstReaderCopiesTheBundledDatabaseWhole(string reader, string table)
+    {
+        // The bundle: the dishes' tables as the loaders make them, each third row with 2 stars.
+        var go = new GameObject("DataBase");
+        go.AddComponent<DataBaseBaoZi>(); go.AddComponent<DataBaseJiaoZi>(); go.AddComponent<DataBaseSpringRoll>(); go.AddComponent<DataBaseHotPot>();
+        PlayerLoop.Frame();
+        Object.Destroy(go);
+        using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + Application.persistentDataPath + "/Game.db"))
+        {
+            db.Open();
+            var cmd = db.CreateCommand();
+            cmd.CommandText = "update tb_baozi set Stars = 2 where ID = 3; update tb_jiaozi set Stars = 2 where ID = 3; update tb_springroll set Stars = 2 where ID = 3; update tb_hotpot set Stars = 2 where ID = 3";
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        var package = System.IO.Path.Combine(DataDir, "package");
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(package, "StreamingAssets"));
+        System.IO.File.Move(Application.persistentDataPath + "/Game.db", System.IO.Path.Combine(package, "StreamingAssets", "Game.db"));
+        System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", package);
+        try
+        {
+            switch (reader)
+            {
+                case "GameData.UpdateData": GameData.UpdateData(0, 1, 3); break;
+                case "GameData.InitSpringRollCookingInfoList": GameData.InitSpringRollCookingInfoList(); break;
+                case "GameData.InitBaoZiCookingInfoList": GameData.InitBaoZiCookingInfoList(); break;
+                case "GameData2.InitHotPotList": GameData2.InitHotPotList(); break;
+                case "GameData2.UpdateData": GameData2.UpdateData(1); break;
+                case "GameData2.InitJiaoZiCookingInfoList": GameData2.InitJiaoZiCookingInfoList(); break;
+                case "GameData2.InitBaoZiCookingInfoList": GameData2.InitBaoZiCookingInfoList(); break;
+                default: new GameObject("DataBase").AddComponent(typeof(GameData).Assembly.GetType(reader)); PlayerLoop.Frame(); break;
+            }
+        }
+        finally { System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", null); }
+        Assert.EndsWith(":2", Rows(table)[2]);
+    }
+
     [Fact]
     public void EntriesLoadTheirScenesWhenTheirConditionsHold()
     {
