@@ -23,12 +23,17 @@ public class DbAccess
     /// <summary>
     /// Runs sqlQuery and returns its reader. Statements without rows (create, insert, update)
     /// are carried out before this returns, so their reader need not be read. Each call has its
-    /// own command, so an earlier reader stays readable until the connection is closed.
+    /// own command, so an earlier reader stays readable until the connection is closed. Any
+    /// values are bound in order to the parameters @0, @1, ... of sqlQuery.
     /// </summary>
-    public SqliteDataReader ExecuteQuery(string sqlQuery)
+    public SqliteDataReader ExecuteQuery(string sqlQuery, params object[] values)
     {
         SqliteCommand dbCommand = dbConnection.CreateCommand();
         dbCommand.CommandText = sqlQuery;
+        for (int i = 0; i < values.Length; i++)
+        {
+            dbCommand.Parameters.AddWithValue("@" + i, values[i]);
+        }
         dbCommands.Add(dbCommand);
 
         SqliteDataReader reader = dbCommand.ExecuteReader();

@@ -259,6 +259,7 @@ public class GameData : MonoBehaviour
 
     /// <summary>
     /// 根据RestaurantIndex 和 当前的OrderId 去数据库中index 加1去更新数据
+    /// (the stars go on the OrderId row itself)
     /// </summary>
     /// <param name="restaurantIndex"></param>
     /// <param name="orderID"></param>
@@ -289,11 +290,12 @@ public class GameData : MonoBehaviour
             tableName = "tb_baozi";
         }
 
-        // Targets the following level's row. For example, finishing order 2 clears Islock on ID 3
-        // and stores the stars there.
+        // Unlocks the following level's row and stores the stars on the finished one. For example,
+        // finishing order 2 clears Islock on ID 3 and stores the stars on ID 2.
         int _id = orderID + 1;
 
-        _dba.ExecuteQuery("update " + tableName + " set Islock=0,Stars=" + stars + "   where ID=" + _id + "");
+        _dba.ExecuteQuery("update " + tableName + " set Islock=0   where ID=" + _id + "");
+        _dba.ExecuteQuery("update " + tableName + " set Stars=@0 where ID=@1", stars, orderID);
         _dba.CloseSqlConnection();
     }
 

@@ -108,6 +108,12 @@ namespace Mono.Data.Sqlite
             set { inner.CommandText = value; }
         }
 
+        /// <summary>The values bound to the statement's parameters (AddWithValue, as Mono's).</summary>
+        public Microsoft.Data.Sqlite.SqliteParameterCollection Parameters
+        {
+            get { return inner.Parameters; }
+        }
+
         /// <summary>
         /// Runs the SQL. Statements that return no rows (CREATE, INSERT, UPDATE) are carried out
         /// here; the reader then has no rows.

@@ -241,7 +241,7 @@ public class SpringRollTests : GameTest
         Assert.Equal(6 + 4, GameData.GetCoins());            // 2 a star, 4 for under half the round
         GameData.InitSpringRollCookingInfoList();
         Assert.False(GameData.CheckLock(2));
-        Assert.Equal(3, GameData.CookingInfoList[1].Stars);
+        Assert.Equal((3, 0), (GameData.CookingInfoList[0].Stars, GameData.CookingInfoList[1].Stars));   // the stars are order 1's
         Object.FindObjectOfType<UI_WinOrLose>().Forward();
         PlayerLoop.Frame();
         Assert.Equal("Home", Scene);
