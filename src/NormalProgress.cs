@@ -13,6 +13,8 @@ public class NormalProgress : MonoBehaviour
     private float _curProgress = 0.1f;
     public float MaxProgress;
     private float _targetProgress;
+    // The slice ResetTexture made last; the scene's own sprite is never one.
+    private Sprite _slice;
 
     private bool _isStart = false;
     void Awake()
@@ -103,6 +105,12 @@ public class NormalProgress : MonoBehaviour
         height = height > 0 ? height : 1;
         height = height < t.height ? height : t.height;
         Sprite sp = Sprite.Create(t, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+        // The slice it replaces is shown no more, so it is destroyed.
+        if (_slice != null)
+        {
+            Destroy(_slice);
+        }
+        _slice = sp;
         _img.sprite = sp;
         _img.SetNativeSize();
     }

@@ -76,7 +76,8 @@ public class ShotGameBasketball : MonoBehaviour
 
     private bool CheckIsClickUIObj()
     {
-        if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(1).fingerId))
+        // A touch is asked about by its finger; a mouse click, with no touch, by the mouse pointer.
+        if (Input.touchCount > 0 ? UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) : UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
         {
             return true;
         }
@@ -97,14 +98,14 @@ public class ShotGameBasketball : MonoBehaviour
 
     private void AlwaysInScreen()
     {
-        if (transform.position.x <= _ballPosXMin)
+        if (transform.position.x <= _ballPosXMin - 0.1)
         {
             _ballPosXNow = _ballPosXMax;
             transform.position = new Vector2(_ballPosXNow, transform.position.y);
         }
 
-        // The extra 0.1 keeps a ball just placed at the max edge from being sent straight back to
-        // the min edge on the next frame.
+        // The extra 0.1 at each edge keeps a ball just placed at one edge from being sent straight
+        // back to the other on the next frame.
         if (transform.position.x >= _ballPosXMax + 0.1)
         {
             _ballPosXNow = _ballPosXMin;

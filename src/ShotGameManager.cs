@@ -213,7 +213,7 @@ public class ShotGameManager : MonoBehaviour
         }
         // _againbool makes the record effect play only once per round. Past the old best,
         // _highestrecord follows _mark, so without it every later point would match again.
-        if (_mark == _highestrecord + 1 && !_againbool)
+        if (_mark > _highestrecord && !_againbool)
         {
             _againbool = true;
             _texiao.Play();

@@ -80,6 +80,9 @@ public class WatchVideoContinue : MonoBehaviour
         _time.gameObject.SetActive(true);
         
         _time.text = "3";
+        // An earlier countdown left the digit faded out at 2x; this one starts it seen, at 1x.
+        _time.color = new Color(_time.color.r, _time.color.g, _time.color.b, 1);
+        _time.transform.localScale = Vector3.one;
 
         // Each digit fades out and grows to 2x over 1 s, then snaps back to full alpha and 1x in
         // 0.1 s before the next digit: 1 + 0.1 + 1 + 0.1 + 1 = 3.2 s in all.
@@ -222,7 +225,8 @@ public class WatchVideoContinue : MonoBehaviour
 
     /// <summary>
     /// Wobble cycle: rotate to -20 degrees while pulsing to 1.2x and back, then rotate to 20
-    /// degrees and start over. [2] shows after the first rotation and hides when the pulse ends.
+    /// degrees and start over while the prompt is shown. [2] shows after the first rotation and
+    /// hides when the pulse ends.
     /// </summary>
     private void SetContinue()
     {
@@ -236,7 +240,11 @@ public class WatchVideoContinue : MonoBehaviour
             {
                 _continuebtn[0].transform.DOLocalRotate(new Vector3(0, 0, 20), 0.3f).OnComplete(()=> 
                 {
-                    SetContinue();
+                    // The cycle ends with the prompt; SetContinueUI starts it again.
+                    if (_continueUI.activeSelf)
+                    {
+                        SetContinue();
+                    }
                 });
                 _continuebtn[2].gameObject.SetActive(false);
             });

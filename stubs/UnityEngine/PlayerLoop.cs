@@ -181,7 +181,8 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && held;
         public static int touchCount => held || up ? 1 : 0;
-        public static Touch GetTouch(int i) => new Touch
+        /// <summary>As in Unity, an index past touchCount throws.</summary>
+        public static Touch GetTouch(int i) => i < 0 || i >= touchCount ? throw new ArgumentException("Index out of bounds.") : new Touch
         {
             position = mousePosition, deltaPosition = delta, tapCount = 1,
             phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : moved ? TouchPhase.Moved : TouchPhase.Stationary

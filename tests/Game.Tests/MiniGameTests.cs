@@ -90,6 +90,10 @@ public class MiniGameTests : GameTest
         Set(_shot, "_basket", basket);
         Wire(_shot)._watchVideoContinue = watchVideo;
         Get<Button>(_shot, "_againbtn").transform.parent.gameObject.SetActive(false);
+        var pause = Get<Button[]>(_shot, "_suspendbtn")[0];   // top left on its canvas
+        pause.transform.parent.gameObject.AddComponent<GraphicRaycaster>();
+        pause.gameObject.AddComponent<Image>();
+        pause.transform.position = new Vector3(100, 1000, 0);
         Continue("ShotGame");
         PlayerLoop.Frame();
     }
@@ -115,12 +119,20 @@ public class MiniGameTests : GameTest
         PlayerPrefs.SetInt("HighestRecord", 1);
         ShotGame();
 
+        PlayerLoop.Press(new Vector2(100, 1000));   // a tap on the pause button shoots nothing
+        PlayerLoop.Frame();
+        Assert.True(_ball.GetComponent<Rigidbody2D>().velocity.y < 0);
+        PlayerLoop.Release();
         PlayerLoop.Tap(new Vector3(2, -3, 0));
         Assert.True(_ball.GetComponent<Rigidbody2D>().velocity.y > 0);
 
         Assert.Equal(2, Basket());   // a clean basket
         Assert.Equal(2, PlayerPrefs.GetInt("HighestRecord"));
         Assert.True(Get<bool>(NormalProgress.Instance, "_isStart"));
+        var bar = Get<Image>(NormalProgress.Instance, "_img");
+        var slice = bar.sprite;
+        PlayerLoop.Frame();
+        Assert.True(bar.sprite != slice && slice == null);   // the drained bar's old slice is freed
         PlayerLoop.Seconds(1.6f);
         Assert.Equal(-5, Get<GameObject>(_shot, "_Basket").transform.position.x, 1);   // the next basket on the other side
 
@@ -139,6 +151,7 @@ public class MiniGameTests : GameTest
     {
         ShotGame();
         Assert.Equal(2, Basket());                       // clean: streak 1
+        Assert.True(Get<ParticleSystem>(_shot, "_texiao").isPlaying);   // past the best of 0: a record
         Assert.Equal(5, Basket(() =>                     // off the board: streak 2
         {
             var board = Box("board", _ball.transform.position, "Backboard");
@@ -164,6 +177,20 @@ public class MiniGameTests : GameTest
         }));
         Assert.False(streak.transform.parent.gameObject.activeSelf);
         Assert.False(fire.isPlaying);
+    }
+
+    [Fact]
+    public void ABallPastOneEdgeComesInAtTheOtherAndStaysThereThroughAPause()
+    {
+        ShotGame();
+        var rb = _ball.GetComponent<Rigidbody2D>();
+        rb.bodyType = RigidbodyType2D.Kinematic;
+        _ball.transform.position = new Vector3(4.15f, -3, 0);
+        rb.velocity = new Vector2(5, 0);                 // it passes the right edge as the pause takes hold
+        Get<Button[]>(_shot, "_suspendbtn")[0].Click();
+        PlayerLoop.Frames(12);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(-5, _ball.transform.position.x);
     }
 
     [Fact]
@@ -317,6 +344,18 @@ public class MiniGameTests : GameTest
         PlayerLoop.Seconds(1.1f);
         Assert.True(again.activeSelf);
         Assert.False(prompt.activeSelf);
+
+        var wobble = Get<Button[]>(WatchVideoContinue.Instance, "_continuebtn")[0].transform;
+        var tilt = wobble.localEulerAngles;
+        Get<Button>(_dodge, "_againbtn").Click();
+        PlayerLoop.Seconds(0.6f);
+        Assert.Equal(tilt, wobble.localEulerAngles);   // the prompt's wobble stopped with it
+        Hit(Play(0));                                  // the level anew: a second continue
+        PlayerLoop.Seconds(1.1f);
+        Assert.True(prompt.activeSelf);
+        WatchVideoContinue.Instance.AfterVideoBasketBall();
+        var digit = Get<Text>(WatchVideoContinue.Instance, "_time");
+        Assert.Equal(("3", 1f, 1f), (digit.text, digit.color.a, digit.transform.localScale.x));
     }
 
     [Fact]
