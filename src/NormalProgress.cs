@@ -13,7 +13,7 @@ public class NormalProgress : MonoBehaviour
     private float _curProgress = 0.1f;
     public float MaxProgress;
     private float _targetProgress;
-    // The slice ResetTexture made last; the scene's own sprite is never one.
+    // The sprite ResetTexture made last (never the scene's own one).
     private Sprite _slice;
 
     private bool _isStart = false;
