@@ -132,9 +132,9 @@ public class OilBottle : MonoBehaviour
 
         ParticlePour.GetComponent<ParticleSystem>().Play();
         
-        // The coroutine stops when the object is destroyed. WaitForSeconds must stay below 2.5 for
-        // the notifications below to be posted.
-        Destroy(this.gameObject, 2.5f);
+        // The coroutine stops when the object is destroyed, so the bottle stays 2.5 s, or half a
+        // second past a longer WaitForSeconds, for the notifications below to be posted.
+        Destroy(this.gameObject, Mathf.Max(2.5f, WaitForSeconds + 0.5f));
         
     }
 
