@@ -166,7 +166,7 @@ public class Brush : MonoBehaviour {
 			// Spots are at least MinTimeInterval apart in time and more than MinDistance apart in
 			// space. The brush sound plays at most once every SoundPlayInterval.
 			if (timePassed > MinTimeInterval) {
-				distance = Vector3.Distance (lastPos, pos);
+				distance = Vector2.Distance (lastPos, pos);
 				if (Mathf.Abs (distance) > MinDistance) {
 						if(soundPlayTiem>SoundPlayInterval)
 						{

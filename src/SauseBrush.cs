@@ -159,7 +159,7 @@ public class SauseBrush : MonoBehaviour {
             // of movement: at 0.3 s, a steady drag lays about three per second.
             if (timePassed > MinTimeInterval) {
 
-                distance = Vector3.Distance(lastPos, pos);
+                distance = Vector2.Distance(lastPos, pos);
 
                 if (Mathf.Abs(distance) > MinDistance) {
 
