@@ -33,7 +33,7 @@ public class SliceManager : MonoBehaviour {
     /// Per-frame move threshold of 8% of screen width, compared squared below. On a 1000 px wide
     /// screen a frame must move more than 80 px.
     /// </summary>
-    private float fingerActionSensitivity = Screen.width * 0.08f;
+    private float fingerActionSensitivity;
     private int FINGER_STATE_NULL = 0;
     private int FINGER_STATE_TOUCH = 1;
     private int FINGER_STATE_ADD = 2;
@@ -94,6 +94,7 @@ public class SliceManager : MonoBehaviour {
         fingerSegmentX = 0;
         fingerSegmentY = 0;
         fingerTouchState = FINGER_STATE_NULL;
+        fingerActionSensitivity = Screen.width * 0.08f;
         m_TrailRenderer= GetComponentInChildren<TrailRenderer>();
 
     }

@@ -12,6 +12,12 @@ namespace UnityEngine
     internal static class Engine
     {
         internal static bool BuildingAsset;
+        /// <summary>True while a component's constructor runs, where Unity refuses most of its API.</summary>
+        internal static bool Constructing;
+        internal static void RefuseInConstructor(string member)
+        {
+            if (Constructing) throw new UnityException(member + " is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.");
+        }
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         class Invocation { public MonoBehaviour mb; public string method; public float at, repeat; }

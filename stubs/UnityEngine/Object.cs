@@ -97,7 +97,13 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
-            var c = (Component)Activator.CreateInstance(t, true);
+            // As in Unity, a constructor (field initializers included) that throws is logged and
+            // leaves the component with the fields it had set by then.
+            var c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            Engine.Constructing = true;
+            try { t.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c, null); }
+            catch (System.Reflection.TargetInvocationException ex) { PlayerLoop.Fail(ex.InnerException, c, "constructor"); }
+            finally { Engine.Constructing = false; }
             Engine.InitSerialized(c);
             c.Attach(this);
             components.Add(c);
