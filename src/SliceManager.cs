@@ -72,8 +72,8 @@ public class SliceManager : MonoBehaviour {
         }
         else
         {
-            // Integer division truncates before rounding: a total of 9 over 2 dishes gives 4.
-            GameData2.Piece2Score = Mathf.RoundToInt(tempTotalScore / Foods.Length);
+            // The mean is rounded half to even: a total of 7 over 2 dishes gives 4, 5 over 2 gives 2.
+            GameData2.Piece2Score = Mathf.RoundToInt((float)tempTotalScore / Foods.Length);
             NotificationCenter.DefaultCenter().PostNotification(this, "UI_Heart_UpdateHeart");
             StartCoroutine(ShowNext());
         }

@@ -253,7 +253,7 @@ public class RoastDuckTests : GameTest
 
     [Theory]
     [InlineData(0, 2, 9, 3)]   // an uncut dish falls away: 1; nine cuts of ten: 5
-    [InlineData(3, 4, 4, 2)]   // 3 cuts: 2; 4 cuts: 3; the mean 5/2 is cut to 2
+    [InlineData(3, 4, 8, 4)]   // 3 cuts: 2; 8 cuts: 5; the mean 7/2 rounds to 4
     public void EachDishScoresItsCutsInFifthsOfTheBestCountAndThePieceTakesTheirMean(int cuts1, int pieces1, int cuts2, int score)
     {
         Sound();
