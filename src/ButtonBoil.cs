@@ -149,8 +149,8 @@ public class ButtonBoil : MonoBehaviour {
 			
 			RaycastHit2D  hit =  Physics2D.Raycast( Camera.main.ScreenToWorldPoint( Input.mousePosition ), Vector2.zero  );
 
-			// Clicks on empty space keep the last whowasclicked, so a click that hits nothing can
-			// still pass the name check below if this button was the last thing hit.
+			// Clicks on empty space keep the last whowasclicked, so the check below also needs a
+			// hit: a click that hits nothing never counts as this button.
 			if ( hit.collider != null ) 
 			{  
 				
@@ -163,7 +163,7 @@ public class ButtonBoil : MonoBehaviour {
 				
 			}
 
-			if ( whowasclicked != gameObject.name )  {
+			if ( hit.collider == null || whowasclicked != gameObject.name )  {
 				return ;
 			}
 			
