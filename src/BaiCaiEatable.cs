@@ -163,6 +163,12 @@ public class BaiCaiEatable : MonoBehaviour {
 						ChilliSauce = GameObject.Find( ChilliSauceName ) ;
 					}
 
+					// Once another food has picked a sauce (or been eaten), a sauce is gone for
+					// good and this food can pick none.
+					if ( SoySauce == null || SeasomeSauce == null || ChilliSauce == null ) {
+						return ;
+					}
+
 					distanceToSoySauce =  Vector2.Distance( new Vector2( this.gameObject.transform.position.x , this.gameObject.transform.position.y ) , new Vector2( SoySauce.transform.position.x , SoySauce.transform.position.y ) ) ;
 
 					distanceToChilli  =  Vector2.Distance( new Vector2( this.gameObject.transform.position.x , this.gameObject.transform.position.y ) , new Vector2( ChilliSauce.transform.position.x , ChilliSauce.transform.position.y ) ) ;
