@@ -42,5 +42,5 @@ public class CookingFood : MonoBehaviour
 
 	private int step = 1;
 
-	private bool StartCooked = true;
+	private bool StartCooked = false;
 }
