@@ -57,7 +57,7 @@ public class Needle : MonoBehaviour
 	void Update()
 	{
 		//判断鼠标按下的碰撞体是否与物体相等
-		if (Input.GetMouseButtonDown(0))
+		if (Input.GetMouseButtonDown(0) && !dontTouchMe)
 		{
 			var hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 
