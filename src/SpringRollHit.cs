@@ -128,9 +128,7 @@ public class SpringRollHit : MonoBehaviour
 			// The lerp eases from the current value rather than from the start, and because t
 			// reaches 1 the last frame lands on the target.
 			nextScaleX = Mathf.Lerp (nextScaleX, BigScaleX, deltaTime / time);
-			// This lerps from nextScaleX, not nextScaleY, so Y follows the already-widened X
-			// toward BigScaleY.
-			nextScaleY = Mathf.Lerp (nextScaleX, BigScaleY, deltaTime / time);
+			nextScaleY = Mathf.Lerp (nextScaleY, BigScaleY, deltaTime / time);
 
 			gameObject.transform.localScale = new Vector3 (nextScaleX, nextScaleY, oriScaleZ);
 
