@@ -28,6 +28,7 @@ public class UI_HotPotPercentage : MonoBehaviour
     public void UI_HotPotPercentage_Init()
     {
         DelaySecond = _delaySeconds;
+        IsExcuted = false;
         maskImage.fillAmount = 0;
         // Shares FriedTimePass with UI_FriedPercentage, so Init also resets that bar's time.
         GameData2.FriedTimePass = 0;
