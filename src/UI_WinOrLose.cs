@@ -131,9 +131,9 @@ public class UI_WinOrLose : MonoBehaviour {
             SoundManager.instance.PlaySingle(clipLose);
         }
 
-        // On a loss only Replay is shown; on a win only Forward is highlighted, with Replay left
-        // as it was.
-        if (win) {
+        // Below the pass mark only Replay is shown; a passed win only highlights Forward, with
+        // Replay left as it was.
+        if (win && coinsByTime + coinsByStars >= 5) {
             btn_Replay.GetComponent<ZoomInOut>().enabled = false;
             btn_Forward.GetComponent<Image>().enabled = true;
             btn_Forward.GetComponent<ZoomInOut>().enabled = true;
