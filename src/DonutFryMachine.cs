@@ -34,6 +34,9 @@ public class DonutFryMachine : MonoBehaviour {
 
 	void DonutFryMachine_End()
 	{
+		// The fryer may have ended by itself before the button's second press.
+		if (!StartCount) return;
+
 		CvsTime.enabled = false;
 
 		foreach (ParticleSystem write in ParticleSystems)
