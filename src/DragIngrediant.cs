@@ -111,11 +111,12 @@ public class DragIngrediant : MonoBehaviour
             //发送事件，渐渐显示星星
             TargetPoint.GetComponent<SpriteRenderer>().enabled = true;//突出显示目的地，变用户体验
 
-            // The stars are re-posted whenever the score differs from lastStar. lastStar is only
-            // ever set to 0.
+            // The stars are posted whenever the score differs from the last one posted; a drop or a
+            // return sets lastStar back to 0.
             if (star != lastStar)
             {
                 NotificationCenter.DefaultCenter().PostNotification(this, "UI_Stars_UpdateStar", star);
+                lastStar = star;
             }
         }
         else//食材放下

@@ -107,6 +107,7 @@ public class DragIngrediant2 : MonoBehaviour
             if (star != lastStar)
             {
                 NotificationCenter.DefaultCenter().PostNotification(this, "UI_Stars_UpdateStar", star);
+                lastStar = star;
             }
         }
         else
