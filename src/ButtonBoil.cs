@@ -78,7 +78,7 @@ public class ButtonBoil : MonoBehaviour {
 
 		GameObject free1  = (GameObject)Instantiate(  Resources.Load( "AddScore2" ) , v3 , Quaternion.identity  ) ;
 
-		free1.name.Replace( "(Clone)" , "" ) ;
+		free1.name = free1.name.Replace( "(Clone)" , "" ) ;
 
 		free1.GetComponent<AddScore2>().SetScore( CurrentScore ) ;
 		

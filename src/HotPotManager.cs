@@ -83,9 +83,7 @@ public class HotPotManager : MonoBehaviour {
         {
             Vector3 POS = new Vector3(foodInLeftPot.transform.position.x, foodInLeftPot.transform.position.y, -9);
             GameObject go = (GameObject)Instantiate(Resources.Load("AddScore2"), POS, Quaternion.identity);
-            // The result of Replace is discarded, so this clone keeps the "(Clone)" suffix, unlike
-            // the sauces and foods below.
-            go.name.Replace("(Clone)", "");
+            go.name = go.name.Replace("(Clone)", "");
             // The left pot rewards a spicy order with 2 points and a happy reaction; otherwise it
             // gives 1 point and a gloomy one.
             if (GameData2.CurrentHotPot.IsSpicy)
@@ -121,7 +119,7 @@ public class HotPotManager : MonoBehaviour {
         {
             Vector3 POS = new Vector3(foodInRightPot.transform.position.x, foodInRightPot.transform.position.y, -9);
             GameObject go = (GameObject)Instantiate(Resources.Load("AddScore2"), POS, Quaternion.identity);
-            go.name.Replace("(Clone)", "");
+            go.name = go.name.Replace("(Clone)", "");
             // The right pot is scored the other way round from the left: 1 point for a spicy order
             // and 2 for a mild one.
             if (GameData2.CurrentHotPot.IsSpicy)
