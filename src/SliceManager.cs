@@ -33,7 +33,7 @@ public class SliceManager : MonoBehaviour {
     /// Per-frame move threshold of 8% of screen width, compared squared below. On a 1000 px wide
     /// screen a frame must move more than 80 px.
     /// </summary>
-    private float fingerActionSensitivity = Screen.width * 0.08f;
+    private float fingerActionSensitivity;
     private int FINGER_STATE_NULL = 0;
     private int FINGER_STATE_TOUCH = 1;
     private int FINGER_STATE_ADD = 2;
@@ -72,8 +72,8 @@ public class SliceManager : MonoBehaviour {
         }
         else
         {
-            // Integer division truncates before rounding: a total of 9 over 2 dishes gives 4.
-            GameData2.Piece2Score = Mathf.RoundToInt(tempTotalScore / Foods.Length);
+            // The mean is rounded half to even: a total of 7 over 2 dishes gives 4, 5 over 2 gives 2.
+            GameData2.Piece2Score = Mathf.RoundToInt((float)tempTotalScore / Foods.Length);
             NotificationCenter.DefaultCenter().PostNotification(this, "UI_Heart_UpdateHeart");
             StartCoroutine(ShowNext());
         }
@@ -94,6 +94,7 @@ public class SliceManager : MonoBehaviour {
         fingerSegmentX = 0;
         fingerSegmentY = 0;
         fingerTouchState = FINGER_STATE_NULL;
+        fingerActionSensitivity = Screen.width * 0.08f;
         m_TrailRenderer= GetComponentInChildren<TrailRenderer>();
 
     }
