@@ -22,8 +22,8 @@ public class ClickTips : MonoBehaviour {
         gameObject.transform.position = new Vector3(endPosition.x, endPosition.y, gameObject.transform.position.z);
         gameObject.GetComponent<SpriteRenderer>().enabled = true;
 
-        // Each call starts a new timer without stopping earlier ones, so an older timer can hide a
-        // newer hint early.
+        // A new hint stops the earlier timer, so each hint shows its full DestroyTimes.
+        StopAllCoroutines();
         StartCoroutine(HideAfterSeconds());
     }
 

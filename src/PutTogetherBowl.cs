@@ -14,8 +14,8 @@ public class PutTogetherBowl : MonoBehaviour {
     public AudioClip clipTouch;
 
     /// <summary>
-    /// After the first tap pieceIndex stays at 2, and both branches spawn ingrediant1, so every tap
-    /// spawns the same prefab.
+    /// The first tap spawns ingrediant1; pieceIndex then stays at 2, so every later tap spawns
+    /// ingrediant2.
     /// </summary>
     private int pieceIndex = 1;
 
@@ -39,7 +39,7 @@ public class PutTogetherBowl : MonoBehaviour {
             if (castPoint.collider != null && castPoint.collider.name == this.gameObject.name)
             {
                 // Only one piece can be in play: this flag blocks more spawns until
-                // RiceBucket_ResetIsExist clears it.
+                // PutTogetherBowl_ResetIsExist clears it.
                 if (!isExistRiceRoll)
                 {
                     if (clipTouch != null)
@@ -53,7 +53,7 @@ public class PutTogetherBowl : MonoBehaviour {
                         pieceIndex++;
                     }
                     else {
-                        GameObject tomato02 = Instantiate(ingrediant1);
+                        GameObject tomato02 = Instantiate(ingrediant2);
                         tomato02.name = tomato02.name.Replace("(Clone)", "");
                     }
                 }
@@ -68,7 +68,7 @@ public class PutTogetherBowl : MonoBehaviour {
     /// Clears the flag so the next tap spawns a piece again, and shows the tip again when tips are
     /// enabled.
     /// </summary>
-    void RiceBucket_ResetIsExist()
+    void PutTogetherBowl_ResetIsExist()
     {
         if (GameData.IsTips)
         {

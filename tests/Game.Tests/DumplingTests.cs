@@ -420,4 +420,34 @@ public class DumplingTests : GameTest
         Assert.Equal(2, GameData2.FillIndex);
         Assert.True(scoop.Ingrediant1OnScoop.GetComponent<SpriteRenderer>().enabled);
     }
+
+    [Fact]
+    public void TheBowlGivesItsNextIngredientOnceThePieceIsInPlaceAndShowsItsTipItsFullTime()
+    {
+        MainCamera();
+        Sound();
+        var tip = new GameObject("ClickTips").AddComponent<SpriteRenderer>();
+        tip.enabled = false;
+        tip.gameObject.AddComponent<ClickTips>().DestroyTimes = 2;
+        Func<string, GameObject> piece = name => PlayerLoop.Prefab(name, go =>
+        {
+            var move = go.AddComponent<MoveToPos>();
+            move.startPos = move.endPos = new Vector3(0, 8, -1);
+            move.methodName = "PutTogetherBowl_ResetIsExist";   // the piece, in place, frees the bowl
+            move.goParticles = Fx;
+        });
+        var bowl = Box("PutTogetherBowl", new Vector3(-4, -2, 0)).AddComponent<PutTogetherBowl>();
+        bowl.ingrediant1 = piece("Tomato1");
+        bowl.ingrediant2 = piece("Tomato2");
+        PlayerLoop.Frame();
+        Assert.True(tip.enabled);
+
+        PlayerLoop.Tap(bowl.transform.position);
+        PlayerLoop.Tap(bowl.transform.position);   // one piece at a time
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<MoveToPos>());
+        PlayerLoop.Seconds(2.1f);   // the piece is in place at 1.2 s and the tip shows again, past the first tip's 2 s
+        Assert.True(tip.enabled);
+        PlayerLoop.Tap(bowl.transform.position);
+        Assert.NotNull(GameObject.Find("Tomato2"));
+    }
 }
