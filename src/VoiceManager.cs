@@ -90,9 +90,12 @@ public class VoiceManager : MonoBehaviour
     /// 播放语音数组
     /// </summary>
     /// <param name="voiceNames"></param>
-    public void PlayVoices(string[] voiceNames)
+    /// <param name="next">Set by DelayCallBack1 to go on to the next name; a call from outside starts a new sequence.</param>
+    public void PlayVoices(string[] voiceNames, bool next = false)
     {
         if (voiceNames == null || voiceNames.Length <= 0) return;
+        // A new sequence first stops any sequence still playing.
+        if (!next) StopDelayCallVoices();
         // 1000 is the stop marker set by StopDelayCallVoices, so a new sequence starts from the
         // first clip.
         if (_index == 1000)
@@ -115,6 +118,12 @@ public class VoiceManager : MonoBehaviour
             // after 2.5 s.
             StartCoroutine(DelayCallBack1(_voiceSource.clip.length, voiceNames));
         }
+        else
+        {
+            // A name without a loaded clip is passed over.
+            _index++;
+            PlayVoices(voiceNames, true);
+        }
     }
 
     /// <summary>
@@ -127,7 +136,7 @@ public class VoiceManager : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         _index++;
-        PlayVoices(voiceNames);
+        PlayVoices(voiceNames, true);
     }
 
     /// <summary>

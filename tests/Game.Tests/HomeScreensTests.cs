@@ -232,6 +232,14 @@ public class HomeScreensTests : GameTest
         Assert.Equal(new[] { "Bye", "Hello", "Bye" }, source.Played);
         Assert.True(voices.IsFinishEffect);
 
+        // Touched again mid-sequence: the new one starts at its first name; a name without a clip is passed over.
+        voices.PlayVoices(new[] { "Hello", "Bye" });
+        PlayerLoop.Seconds(0.6f);
+        voices.PlayVoices(new[] { "Bye", "Nobody", "Hello" });
+        PlayerLoop.Seconds(1.1f);
+        Assert.Equal(new[] { "Hello", "Bye", "Bye", "Hello" }, source.Played.Skip(3));
+        Assert.True(voices.IsFinishEffect);
+
         voices.PlayVoices(new[] { "Hello", "Bye" });
         Singleton<AudioManager>.Instance.StopAllEffectAndVoice();
         PlayerLoop.Seconds(1);
