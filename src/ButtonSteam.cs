@@ -107,7 +107,7 @@ public class ButtonSteam  : MonoBehaviour  {
 				
 				GameObject free1  = (GameObject)Instantiate(  Resources.Load( "AddScore2" ) , v3 , Quaternion.identity  ) ;
 				
-				free1.name.Replace( "(Clone)" , "" ) ;
+				free1.name = free1.name.Replace( "(Clone)" , "" ) ;
 				
 				free1.GetComponent<AddScore2>().SetScore( CurrentScore ) ;
 				
