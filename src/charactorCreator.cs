@@ -15,6 +15,8 @@ public class charactorCreator : MonoBehaviour
 
     private GameObject currentAnimal;
     private Rigidbody2D currentWalking;
+    // The kind picked for the waiting animal; its walking and sitting prefabs share the index.
+    private int animalIndex;
 
     private float endPosX = 0f;
     private string tableName = "Left";
@@ -43,7 +45,8 @@ public class charactorCreator : MonoBehaviour
 
     private void CreateanAnimal()
     {
-        this.currentAnimal = Instantiate(this.animalToCreate[Random.Range(0, this.animalToCreate.Length)], this.transform.position, Quaternion.identity);
+        this.animalIndex = Random.Range(0, this.animalToCreate.Length);
+        this.currentAnimal = Instantiate(this.animalToCreate[this.animalIndex], this.transform.position, Quaternion.identity);
         this.currentAnimal.GetComponent<Animator>().SetTrigger("WantaTable");
     }
 
@@ -67,6 +70,7 @@ public class charactorCreator : MonoBehaviour
         Vector3 chairPos = GameObject.Find(this.tableName).transform.Find("chairRight").position;
         // The seat goes 0.7 units above the chair.
         Vector3 animalPos = new Vector3(chairPos.x, chairPos.y + 0.7f, chairPos.z);
+        Instantiate(this.animalSittingToCreate[this.animalIndex], animalPos, Quaternion.identity);
 
     }
 
@@ -76,7 +80,8 @@ public class charactorCreator : MonoBehaviour
     {
         if (this.currentAnimal != null)
             Destroy(this.currentAnimal);
-
+        // The waiting animal's kind walks off from the creator.
+        this.currentWalking = Instantiate(this.walkingToCreate[this.animalIndex], this.transform.position, Quaternion.identity);
 
         // Mirrors the walker on x each time Spawn runs.
         Vector3 obj_scale = this.currentWalking.transform.localScale;

@@ -131,4 +131,27 @@ public class HomeTests : GameTest
         Assert.True(curtain.GetComponent<BoxCollider2D>().enabled);
         Assert.True(cat.GetComponent<Rigidbody2D>().velocity.x > 0);
     }
+
+    [Fact]
+    public void TheWaitingAnimalWalksToTheTableItIsSentToAndSitsByItsChair()
+    {
+        var kinds = new[] { "Cat", "Dog" };
+        var go = new GameObject("creator");
+        go.SetActive(false);
+        var creator = go.AddComponent<charactorCreator>();
+        creator.animalToCreate = kinds.Select(k => PlayerLoop.Prefab(k, g => g.AddComponent<Animator>())).ToArray();
+        creator.walkingToCreate = kinds.Select(k => PlayerLoop.Prefab(k + "Walking", g => g.AddComponent<Rigidbody2D>().gravityScale = 0).GetComponent<Rigidbody2D>()).ToArray();
+        creator.animalSittingToCreate = kinds.Select(k => PlayerLoop.Prefab(k + "Sitting")).ToArray();
+        go.SetActive(true);
+        Child(new GameObject("TableLeft"), "chairRight", new Vector3(3, 0, 0));
+        var kind = kinds.Single(k => GameObject.Find(k + "(Clone)") != null);
+
+        creator.CreateAWalking(3, "TableLeft");
+        PlayerLoop.Frame();
+        Assert.Null(GameObject.Find(kind + "(Clone)"));
+        Assert.Equal(2, GameObject.Find(kind + "Walking(Clone)").GetComponent<Rigidbody2D>().velocity.x);
+        Assert.True(PlayerLoop.Until(() => GameObject.Find(kind + "Sitting(Clone)") != null, 3));
+        Assert.Null(GameObject.Find(kind + "Walking(Clone)"));
+        Assert.Equal(new Vector3(3, 0.7f, 0), GameObject.Find(kind + "Sitting(Clone)").transform.position);
+    }
 }
