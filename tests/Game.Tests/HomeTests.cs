@@ -105,6 +105,23 @@ public class HomeTests : GameTest
     }
 
     [Fact]
+    public void TheParadePlaysOnTheFirstVisitOnly()
+    {
+        foreach (var first in new[] { true, false })
+        {
+            var cam = MainCamera().gameObject;
+            var animator = cam.AddComponent<Animator>();
+            var drag = cam.AddComponent<HomeDrag>();
+            cam.AddComponent<HomeParade>();
+            PlayerLoop.Frame();
+            Assert.Equal(first, animator.Triggers.Contains("CameraParade"));
+            Assert.Equal(first, !drag.enabled);
+            Object.Destroy(cam);
+            PlayerLoop.Frame();
+        }
+    }
+
+    [Fact]
     public void TappingACharacterSendsItToTheCurtainAndClearsTheOthers()
     {
         MainCamera();
