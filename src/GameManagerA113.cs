@@ -102,12 +102,11 @@ public class GameManagerA113 : MonoBehaviour
         yield return new WaitForSeconds(1);
         GoBoard.GetComponent<Animator>().SetTrigger("MoveToStage2");
         MainCamera.backgroundColor = Stage2Color;
+        // The count is reset as the next stage appears, so its first matches count toward it.
+        StageCorrectCount = 0;
         Stage2.SetActive(true);
         yield return new WaitForSeconds(1);
         Stage1.SetActive(false);
-        // The count is reset only after the second wait, so matches posted during the transition
-        // add to the old count.
-        StageCorrectCount = 0;
         Debug.Log("触发下一关");
     }
 
@@ -163,10 +162,10 @@ public class GameManagerA113 : MonoBehaviour
         yield return new WaitForSeconds(1);
         GoBoard.GetComponent<Animator>().SetTrigger("MoveToStage3");
         MainCamera.backgroundColor = Stage3Color;
+        StageCorrectCount = 0;
         Stage3.SetActive(true);
         yield return new WaitForSeconds(1);
         Stage2.SetActive(false);
-        StageCorrectCount = 0;
         Debug.Log("触发下一关");
     }
 

@@ -35,12 +35,11 @@ public class TestA113OptionObject : MonoBehaviour
     void Enter(Notification noti)
     {
         string str = (string)noti.data;
-        // Every option receives every Enter; only the one named second reacts, but frameName is
-        // overwritten on each notification.
-        frameName = str.Split('_')[0];
+        // Every option receives every Enter; only the one named second reacts and keeps the frame.
         string bocName = str.Split('_')[1];
         if (bocName == gameObject.name)
         {
+            frameName = str.Split('_')[0];
             TargetPos = GameObject.Find(frameName).transform.position;
             isCollided = true;
         }
@@ -49,10 +48,10 @@ public class TestA113OptionObject : MonoBehaviour
     void Exit(Notification noti)
     {
         string str = (string)noti.data;
-        frameName = str.Split('_')[0];
         string bocName = str.Split('_')[1];
         if (bocName == gameObject.name)
         {
+            frameName = str.Split('_')[0];
             // Zero also means no target, so leaving any frame clears the snap point.
             TargetPos = Vector3.zero;
             isCollided = false;
@@ -125,11 +124,11 @@ public class TestA113OptionObject : MonoBehaviour
                     }
                     else
                     {
-                        // Any option already parented in the frame is sent back and returned to
-                        // this option's parent before this one takes its place.
+                        // Any other option already parented in the frame is sent back and returned
+                        // to this option's parent before this one takes its place.
                         GameObject frameObject = GameObject.Find(frameName);
                         TestA113OptionObject testA1OptionObject = frameObject.GetComponentInChildren<TestA113OptionObject>();
-                        if (testA1OptionObject != null)
+                        if (testA1OptionObject != null && testA1OptionObject != this)
                         {
                             testA1OptionObject.TestA1OptionObject_MoveBack();
                             // Reparenting happens while its move-back coroutine runs; the
