@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A draggable piece. On release it snaps to the nearest other collider within DistanceMin, or
-/// slides back to its start.
+/// A draggable piece. On release it snaps to the nearest slot within DistanceMin, or slides back
+/// to its start.
 /// </summary>
 public class TestA32Item : MonoBehaviour {
     public GameObject ParticleFix;
@@ -49,11 +49,12 @@ public class TestA32Item : MonoBehaviour {
             Collider2D[] cols2D = Physics2D.OverlapCircleAll(this.gameObject.transform.position, DistanceMin, LayerMask.GetMask("InteractObject"));
 
             // Keys are distances. Two hits at exactly the same distance would give a duplicate
-            // key, which SortedList.Add rejects with an exception.
+            // key, which SortedList.Add rejects with an exception. Pieces are skipped (this one,
+            // and any snapped at a slot's 2D position): only slots are snap targets.
             SortedList<float, GameObject> arrayList = new SortedList<float, GameObject>();
 
             foreach (Collider2D col2D in cols2D) {
-                if (col2D.name == this.gameObject.name) {
+                if (col2D.GetComponent<TestA32Item>() != null) {
                     continue;
                 }
                 arrayList.Add(Vector2.Distance(col2D.gameObject.transform.position, this.gameObject.transform.position), col2D.gameObject);
