@@ -28,6 +28,12 @@ public class InnerCircleOption : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Set while a move coroutine runs, so the piece ignores input until it has arrived.
+        if (dontTouchMe)
+        {
+            return;
+        }
+
         // 鼠标点下去是一个单物体存储的过程，鼠标拖动和放手时会用到这个暂存的结果
         if (Input.GetMouseButtonDown(0))
         {

@@ -35,6 +35,11 @@ public class TestA12Item : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Set while a move coroutine runs, so the piece ignores input until it has arrived.
+        if (dontTouchMe)
+        {
+            return;
+        }
         if (Input.GetMouseButtonDown(0))
         {
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
@@ -75,6 +80,8 @@ public class TestA12Item : MonoBehaviour
                 // is destroyed.
                 gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
                 SoundManager.instance.PlayChannel2(ClipMyName);
+                // Counted once: the piece takes no more drags before it is destroyed.
+                this.enabled = false;
                 Destroy(gameObject, 2);
             }
 

@@ -177,6 +177,15 @@ public class IQLevels2Tests : GameTest
     }
 
     [Fact]
+    public void A43_APieceGrabbedWhileItSlidesBackIsNotDragged()
+    {
+        Common(3);
+        var pieces = A43(out _);
+        IQScene.GrabWhileItSlidesBack(pieces[0], new Vector3(0, 0, 0), new Vector3(-2, 2, 0));
+        NotWon(3);
+    }
+
+    [Fact]
     public void A43_APieceRefusesASlotOfAnotherType_ADropOnTheOtherSlotReloads()
     {
         Common(3);
@@ -237,6 +246,15 @@ public class IQLevels2Tests : GameTest
         NotWon(3);
         PlayerLoop.Seconds(8);
         Won(ui, 3);
+    }
+
+    [Fact]
+    public void A51_AnOptionGrabbedWhileItSlidesBackIsNotDragged()
+    {
+        Common(3);
+        var options = A51(out var circle);
+        IQScene.GrabWhileItSlidesBack(options[0], new Vector3(-3, 0, 0), circle.transform.position);
+        Assert.Empty(circle.GetComponent<Animator>().Triggers);
     }
 
     /// <summary>UICommon's answer button, once its 15 s cooldown is full: it reveals and wins at once.</summary>

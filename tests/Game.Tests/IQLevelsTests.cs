@@ -126,7 +126,10 @@ public class IQLevelsTests : GameTest
         Drag(items[2].transform.position, board.transform.position);
         PlayerLoop.Seconds(0.5f);
         Assert.Equal(new Vector3(0, -3, 0), items[2].transform.position);   // a wrong item slides back
-        foreach (var item in items.Where(i => i.IsAnswer)) Drag(item.transform.position, board.transform.position);
+        IQScene.GrabWhileItSlidesBack(items[0].gameObject, new Vector3(-4, 0, 0), board.transform.position);
+        Drag(items[0].transform.position, board.transform.position);
+        Drag(items[0].transform.position, board.transform.position);   // dragged in again as it falls away: not counted again
+        foreach (var item in items.Skip(1).Where(i => i.IsAnswer)) { Assert.False(Won); Drag(item.transform.position, board.transform.position); }
         Assert.True(Won);
     }
 

@@ -59,6 +59,21 @@ public static class IQScene
     /// <summary>The saved Xml.xml without its whitespace.</summary>
     public static string SavedXml => System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Application.persistentDataPath + "/Xml.xml"), @"\s", "");
 
+    /// <summary>Drops a piece off every target so it slides home, grabs it on the way and holds it on the target past the slide, then taps it at home.</summary>
+    public static void GrabWhileItSlidesBack(GameObject piece, Vector3 off, Vector3 target)
+    {
+        var home = piece.transform.position;
+        PlayerLoop.PressAt(home); PlayerLoop.Frame();
+        PlayerLoop.MoveTo(off); PlayerLoop.Frames(2);
+        PlayerLoop.ReleaseAt(off); PlayerLoop.Frames(2);
+        PlayerLoop.PressAt(piece.transform.position); PlayerLoop.Frame();
+        PlayerLoop.MoveTo(target); PlayerLoop.Seconds(0.4f);
+        PlayerLoop.ReleaseAt(target); PlayerLoop.Seconds(0.5f);
+        PlayerLoop.Tap(home);
+        PlayerLoop.Seconds(0.5f);
+        Assert.Equal(home, piece.transform.position);
+    }
+
     public static string Stars(int level) => string.Concat(GameObject.Find("Level" + level).GetComponentsInChildren<Image>().Select(img => img.sprite.name[0]));
 }
 
