@@ -164,8 +164,7 @@ public class TestA63Item : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the item to its spawn point; it also sets dontTouchMe and never clears it, so the
-    /// item stays locked afterward.
+    /// Returns the item to its spawn point; dontTouchMe locks input only while it moves.
     /// </summary>
     public void TestA1OptionObject_MoveBack()
     {
@@ -185,6 +184,7 @@ public class TestA63Item : MonoBehaviour {
             transform.position = Vector3.Lerp(startPos, endPos, i/time);
             yield return 0;
         }
+        dontTouchMe = false;
         whowasclicked = string.Empty;
     }
 

@@ -66,8 +66,9 @@ public class TestA63ObjectEmmiter : MonoBehaviour {
     private void TestA63ObjectEmmiter_Add()
     {
         HitCount++;
-        // Reaching the count starts the next stage; HitCount is reset inside that coroutine.
-        if (HitCount>=CountThisStage)
+        // Reaching the count starts the next stage, unless the hearts are gone; HitCount is reset
+        // inside that coroutine.
+        if (HitCount>=CountThisStage && HeartLeft > 0)
         {
             StartCoroutine(TestA63ObjectEmmiter_Stage());
         }
@@ -81,10 +82,11 @@ public class TestA63ObjectEmmiter : MonoBehaviour {
         HeartLeft--;
         TextHeart.text = HeartLeft.ToString();
 
-        // Reaching zero loads the level select after 2 s; items already falling can still post
-        // Wrong and push the count below zero.
-        if (HeartLeft <= 0)
+        // Reaching zero stops the spawning and loads the level select after 2 s; items already
+        // falling can still post Wrong and push the count below zero, which starts nothing more.
+        if (HeartLeft == 0)
         {
+            stopCreate = true;
             SoundManager.instance.PlaySingle(ClipBreak);
             SoundManager.instance.PlayChannel2(ClipLoseVoice);
 
