@@ -61,6 +61,8 @@ public class TestAReadQuestion : MonoBehaviour
 
     public void GamePlay_Button_Next()
     {
+        // The narration is stopped here, so Update's end-of-narration check must not move on again.
+        StartCheck = false;
         SoundManager.instance.StopChannel2();
         SoundManager.instance.PlaySingle2(ClipClick);
         Debug.Log("通知GameManager");

@@ -54,7 +54,7 @@ public class UIPT_PRO_Demo_Pause : UIPT_PRO_Demo_GUIPanel
     public void Button_Resume()
     {
         UIPT_PRO_SoundController.Instance.Play_SoundClick();
-        Hide();
+        HideMe();
     }
 
 

@@ -40,14 +40,14 @@ public class UIP_Level : MonoBehaviour {
         }
         else
         {
-            // The index is 1-based, hence the minus one when reading ListIQ.
-            GUIAnimSystem.Instance.LoadLevel(GameData2.ListIQ[GameData2.GetIQIndex() - 1].SceneName, 1.5f);
-
-            // The reload only happens after the scene load has been requested from the list.
+            // The list is loaded first when it is not loaded yet, as the scene is read from it.
             if (GameData2.ListIQ == null || GameData2.ListIQ.Count == 0)
             {
                 HelperXML2.LoadXMLData();
             }
+
+            // The index is 1-based, hence the minus one when reading ListIQ.
+            GUIAnimSystem.Instance.LoadLevel(GameData2.ListIQ[GameData2.GetIQIndex() - 1].SceneName, 1.5f);
         }
         
     }
