@@ -60,6 +60,11 @@ public class TestA113OptionObject : MonoBehaviour
 
     void Update()
     {
+        // Set while a move coroutine runs, so the option ignores input until it has arrived.
+        if (dontTouchMe)
+        {
+            return;
+        }
         if (Input.GetMouseButtonDown(0))
         {
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
@@ -121,6 +126,8 @@ public class TestA113OptionObject : MonoBehaviour
                     if (AmItheAnswer)
                     {
                         NotificationCenter.DefaultCenter().PostNotification(this, MatchMethod, CodeNumber);
+                        // Matched once: the option takes no more drags.
+                        this.enabled = false;
                     }
                     else
                     {

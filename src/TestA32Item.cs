@@ -30,6 +30,10 @@ public class TestA32Item : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
+        // Set while a move coroutine runs, so the piece ignores input until it has arrived.
+        if (dontTouchMe) {
+            return;
+        }
         if (Input.GetMouseButtonDown(0)) {
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 

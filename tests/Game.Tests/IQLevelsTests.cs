@@ -207,6 +207,7 @@ public class IQLevelsTests : GameTest
         A113Frame("WrongFrame", new Vector3(0, 0, 0), stages[0]);
         manager.TwoCircleBG.SendMessage("InitChild", 0);
         PlayerLoop.Frame();
+        IQScene.GrabWhileItSlidesBack(options[0][1].gameObject, new Vector3(1.5f, -2, 0), new Vector3(0, 2, 0));
         Drag(options[0][1].transform.position, new Vector3(0, 0, 0));   // the wrong frame: it slides back out
         PlayerLoop.PressAt(options[0][0].transform.position);
         PlayerLoop.Frame();
@@ -215,6 +216,9 @@ public class IQLevelsTests : GameTest
         PlayerLoop.ReleaseAt(new Vector3(-3, 2, 0));
         PlayerLoop.Frames(2);
         Assert.Null(GameObject.Find("Decoy00"));
+        Drag(options[0][0].transform.position, new Vector3(-3.2f, 2.2f, 0));   // dropped in its frame again: matched once
+        PlayerLoop.Seconds(1.1f);
+        Assert.False(stages[1].activeSelf);
     }
 
     [Fact]
@@ -371,6 +375,7 @@ public class IQLevelsTests : GameTest
     public void A32_EightRightDropsThenTheComparisonWins()
     {
         var manager = A32(out var pieces);
+        IQScene.GrabWhileItSlidesBack(pieces[0].gameObject, new Vector3(-7, 0, 0), new Vector3(-7, 2, 0));
         Drag(pieces[0].transform.position, new Vector3(-5, 2, 0));   // the next fruit's slot: stays, no count
         PlayerLoop.Seconds(0.5f);
         Drag(pieces[1].transform.position, new Vector3(-5, 2, 0));   // its own slot, though a piece sits there
